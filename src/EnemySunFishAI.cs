@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so attaching this component adds no behaviour.
+/// </summary>
+public class EnemySunFishAI : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
