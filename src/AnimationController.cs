@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
-using Utility;
+using static Utility;
 
 /// <summary>
 /// Pools the hit and explosion effects, runs the UI tweens and raises the start and game-over

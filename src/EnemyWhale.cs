@@ -1,5 +1,5 @@
 using UnityEngine;
-using Utility;
+using static Utility;
 
 /// <summary>
 /// Enemy variant whose display state also drives a hat, which is shown only when enemyIndex is 13.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 
-using iPhoneGameCenter83;
 /*##################################################################
  * 
  *  MessageController

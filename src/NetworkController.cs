@@ -53,6 +53,18 @@ public class NetworkController : MonoBehaviour
 		public	int dailyCount;
 	}
 	
+	// Named values of NetworkEventArg.Type
+	public enum NETWORK_EVENT
+	{
+		SERVER_RESPONSE_ERROR = 9,
+		START_GAMEPLAY = 17,
+		USE_UPGRADE_ITEM = 20,
+		CHECK_LIFE = 22,
+		CLAIM_REWARD = 35,
+		CLAIM_REWARD_FAILED = 36,
+		PLAYER_RECEIVE_WAVE = 37,
+	}
+	
 	public delegate void NetworkEventHandler(object sender, NetworkEventArg e);
 	
 	public NetworkState currentState;
@@ -87,7 +99,7 @@ public class NetworkController : MonoBehaviour
 	{
 		string signed = md5(method);
 		
-	    string url = "http://api.example/gateway.php?request="+request+"&signed="+signed;
+	    string url = (Environment.GetEnvironmentVariable("GATEWAY_URL") ?? "http://api.example/gateway.php")+"?request="+request+"&signed="+signed;
 		
 		return new WWW(Uri.EscapeUriString(url));
 	}

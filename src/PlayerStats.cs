@@ -177,6 +177,16 @@ public class PlayerStats
 	public event PlayerStatsEventHandler playerStatsChange;
 	public delegate void PlayerStatsEventHandler(object sender, PlayerStatsEventArg e);
 
+	// The StatsType values that PlayerStatsEventArg carries
+	public enum PLAYER_STATS_TYPE
+	{
+		HEART_CHANGE = 2,
+		COIN_CHANGE = 3,
+		CASH_CHANGE = 4,
+		UPGRADE_CHANGE = 5,
+		ITEM_CHANGE = 6,
+	}
+	
 	public class PlayerStatsEventArg : EventArgs{
 		public const int HEART = 2;
 		public const int COIN = 3;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Utility;
+using static Utility;
 
 /// <summary>
 /// Base pick-up that expires after 6 seconds of updates; subclasses override the lifetime and

@@ -1,0 +1,1 @@
+public static class GameScene { public static void Build() { } }
