@@ -122,6 +122,14 @@ public static class Commands
 		return i < 0;
 	}
 
+	static bool Under(Transform t, Transform ancestor)
+	{
+		for (; t != null; t = t.parent) {
+			if (t == ancestor) return true;
+		}
+		return false;
+	}
+
 	public static string BaseName(GameObject go)
 	{
 		return go.name.Replace("(Clone)", string.Empty);
@@ -162,7 +170,7 @@ public static class Commands
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevel);
 		foreach (GameObject go in active) {
 			string name = BaseName(go);
-			if (under != null && !go.transform.IsChildOf(under.transform)) {
+			if (under != null && !Under(go.transform, under.transform)) {
 				if (total[name] > 1) seen[name] = (seen.ContainsKey(name) ? seen[name] : 0) + 1;
 				continue;
 			}

@@ -45,6 +45,9 @@ public static class MenuScene
 		GameObject sea = Obj("Sea", main);
 		UITiledOffsetSprite seaSprite = sea.AddComponent<UITiledOffsetSprite>();
 		seaSprite.spriteName = "sea";
+		seaSprite.atlas = Obj("Atlas", prefabs).AddComponent<UIAtlas>();
+		seaSprite.atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+		seaSprite.atlas.spriteMaterial.mainTexture = new Texture2D(256, 256);
 		UITextureScroller scroller = sea.AddComponent<UITextureScroller>();
 		scroller.spriteTarget = seaSprite;
 		scroller.playAnimation = true;
