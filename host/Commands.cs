@@ -6,9 +6,9 @@ using UnityEngine;
 
 /// <summary>
 /// The host's typed commands, one per line: press NAME, type NAME TEXT, touch X Y [SECONDS],
-/// key escape, wait SECONDS, show [NAME], quit. NAME is an object's name without "(Clone)"; "#N" picks the
-/// N-th active one of that name (as show numbers them) and "Parent/NAME" one under that ancestor.
-/// Each command runs a few frames afterwards so server replies arrive.
+/// key escape, wait SECONDS, show [NAME], quit. NAME is an object's name without "(Clone)";
+/// "NAME#N" picks the N-th active one of that name (as show numbers them) and "Parent/NAME" one
+/// under that ancestor. Each command runs a few frames afterwards so server replies arrive.
 /// </summary>
 public static class Commands
 {
@@ -28,7 +28,8 @@ public static class Commands
 					output = press(a.Length > 1 ? a[1] : string.Empty);
 					break;
 				case "type":
-					output = type(a.Length > 1 ? a[1] : string.Empty, line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries));
+					string[] t = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+					output = type(t.Length > 1 ? t[1] : string.Empty, t.Length > 2 ? t[2] : string.Empty);
 					break;
 				case "touch":
 					float hold = a.Length > 3 ? Number(a[3]) : 0.1f;
@@ -83,12 +84,12 @@ public static class Commands
 		return string.Empty;
 	}
 
-	static string type(string name, string[] parts)
+	static string type(string name, string text)
 	{
 		GameObject go = Find(name);
 		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
 		if (input == null) return "no active input " + name;
-		input.text = parts.Length > 2 ? parts[2] : string.Empty;
+		input.text = text;
 		Engine.Run(ReplyTime);
 		return string.Empty;
 	}

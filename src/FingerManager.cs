@@ -39,9 +39,11 @@ public class FingerManager : MonoBehaviour {
 	
 	public void UpdateFingerActions()
 	{
-		// Only the first touch is read. Once a Grape or Pineapple shot clears couldBeSwipe, no
-		// touch is handled until Initialize sets it again, because the Began case sits behind this
-		// check.
+		// Only the first touch is read. A Grape or Pineapple shot clears couldBeSwipe, so the rest
+		// of that touch is ignored until a new touch begins.
+		if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began){
+			couldBeSwipe = true;
+		}
 		if (couldBeSwipe && Input.touchCount > 0){
 			Touch touch = Input.touches[0];	
 			Vector3 position = Camera.main.ScreenToWorldPoint(touch.position);

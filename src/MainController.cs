@@ -97,6 +97,11 @@ public class MainController : MonoBehaviour
 	public void loadSelectedScene(int scene)
 	{
 		previousScene = Application.loadedLevel;
+		// The menu's handlers hang on objects that outlive it.
+		if(previousScene == (int)PLAY_SCENE_QUALITY.Menu)
+		{
+			MenuController.menuController.removeEventListeners();
+		}
 		sceneToLoad = scene;
 		Application.LoadLevel((int)Utility.SCENE.Loading);
 	}
@@ -219,9 +224,9 @@ public class MainController : MonoBehaviour
 			case 13:
 				// Game start accepted: one life is spent and the game opens.
 				playerStats.playId = e.playId;
-				playerStats.heartTimer.reset(e.time);
+				// A new timer: a stopped one would stay frozen after reset.
+				playerStats.heartTimer = new Timer(e.time);
 				playerStats.numHeart--;
-				MenuController.menuController.removeEventListeners();
 				loadSelectedScene((int)Utility.SCENE.Game);
 				break;
 			case 24:

@@ -57,12 +57,6 @@ public class Player : MonoBehaviour {
 				changeWeapon(Utility.WeaponType.Coconut);
 			}
 		}
-		
-		// A grape or pineapple shot locks the finger (couldBeSwipe); it is freed once the finger is
-		// lifted, so each press throws one of them.
-		if(!LevelController.fingerManager.couldBeSwipe && Input.touchCount == 0){
-			LevelController.fingerManager.couldBeSwipe = true;
-		}
 	}
 	
 	public Utility.WeaponType getCurrentWeaponType(){

@@ -55,6 +55,7 @@ public class UIItemSlotBtn : MonoBehaviour {
 			if(item != null){
 				MainController.playerStats.unEquipItem(item, weaponSlotIndex);
 				setSprite("s00");
+				item = null;
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics (not the real engine): Rigidbody (mass 1) moved with gravity, velocity and
-// forces in the fixed step; Sphere/Box colliders tested for overlap (boxes as the world axis-aligned box around them);
+// forces in the fixed step; Sphere/Box colliders tested for overlap (boxes as the world axis-aligned box around them)
+// in the x-y plane only: the game looks along z through an orthographic camera and uses z as draw order;
 // OnTriggerEnter/OnTriggerExit sent to both objects when a pair with a trigger starts or stops touching.
 using System;
 using System.Collections.Generic;
@@ -104,6 +105,7 @@ namespace UnityEngine
 			float ra, rb;
 			a.Bounds(out ca, out ha, out ra);
 			b.Bounds(out cb, out hb, out rb);
+			ca.z = 0; cb.z = 0;
 			if (ra >= 0 && rb >= 0) return (ca - cb).sqrMagnitude <= (ra + rb) * (ra + rb);
 			if (ra >= 0) return SphereBox(ca, ra, cb, hb);
 			if (rb >= 0) return SphereBox(cb, rb, ca, ha);
