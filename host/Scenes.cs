@@ -216,6 +216,7 @@ public static class Scenes
 		AudioSource source = Obj(name, parent).AddComponent<AudioSource>();
 		source.clip = Clip(name);
 		source.volume = 0.4f;
+		source.loop = name.EndsWith("Music");
 		return source;
 	}
 
