@@ -156,8 +156,8 @@ public static class Commands
 
 	/// <summary>
 	/// The active objects (or those under one), indented by depth, with their label texts, sprite
-	/// names, input texts and button types; names that occur more than once get the "#N" that
-	/// Find takes.
+	/// names, input texts, slider values, where the pooled game objects are (x,y) and button types;
+	/// names that occur more than once get the "#N" that Find takes.
 	/// </summary>
 	static string show(GameObject under)
 	{
@@ -190,6 +190,9 @@ public static class Commands
 			if (sprite != null) sb.Append(" [").Append(sprite.spriteName).Append(']');
 			UIInput input = go.GetComponent<UIInput>();
 			if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null) sb.Append(" =").Append(slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+			if (go.GetComponent<DynamicObject>() != null) sb.Append(" at ").Append(go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture)).Append(',').Append(go.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture));
 			UIBtn btn = go.GetComponent<UIBtn>();
 			if (btn != null) sb.Append(" <UIBtn ").Append(btn.type).Append('>');
 		}

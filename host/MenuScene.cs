@@ -247,13 +247,6 @@ public static class MenuScene
 		return models;
 	}
 
-	static Renderer Model(GameObject parent, string name)
-	{
-		MeshRenderer r = Obj(name, parent).AddComponent<MeshRenderer>();
-		r.material = new Material(Shader.Find("Diffuse"));
-		return r;
-	}
-
 	// ---- Prefabs ----
 
 	static GameObject PurchaseDialogPrefab(GameObject prefabs)
@@ -339,7 +332,7 @@ public static class MenuScene
 		return go;
 	}
 
-	static GameObject CardPrefab(GameObject prefabs)
+	public static GameObject CardPrefab(GameObject prefabs)
 	{
 		GameObject go = Obj("Card", prefabs);
 		UICard card = go.AddComponent<UICard>();

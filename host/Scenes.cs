@@ -225,6 +225,16 @@ public static class Scenes
 		return Resources.Load(name, typeof(AudioClip)) as AudioClip;
 	}
 
+	/// <summary>
+	/// A model: a mesh renderer with its own material.
+	/// </summary>
+	public static Renderer Model(GameObject parent, string name)
+	{
+		MeshRenderer r = Obj(name, parent).AddComponent<MeshRenderer>();
+		r.material = new Material(Shader.Find("Diffuse"));
+		return r;
+	}
+
 	public static Texture2D Tex(string name)
 	{
 		return Resources.Load(name, typeof(Texture2D)) as Texture2D;
