@@ -87,7 +87,6 @@ public static class GameScene
 		GameObject go = new GameObject("Player");
 		go.transform.position = new Vector3(0, 1, 0);
 		Player player = go.AddComponent<Player>();
-		Model(go, "Model");
 		player.playerLeftHand = Obj("LeftHand", go);
 		player.playerLeftHand.transform.localPosition = new Vector3(0.5f, 0, Utility.WEAPON_Z_INDEX);
 		finger.powerParticle = Obj("PowerParticle", player.playerLeftHand);
@@ -104,7 +103,6 @@ public static class GameScene
 	{
 		GameObject jar = Obj("Jar", prefabs);
 		jar.AddComponent<Treasure>();
-		Model(jar, "Model");
 		Box(Obj("AttackRange", jar), "4", new Vector3(2, 2, 10));
 		treasures.treasurePrefab = jar;
 		treasures.treasureSpawnPoints = new Transform[3];
@@ -192,7 +190,6 @@ public static class GameScene
 		GameObject go = Ball(Obj(name, prefabs), "0", radius);
 		go.AddComponent<T>();
 		go.AddComponent<Rigidbody>();
-		Model(go, "Model");
 		return go;
 	}
 
@@ -201,7 +198,6 @@ public static class GameScene
 		GameObject go = Box(Obj(name, prefabs), tag, size);
 		go.transform.position = position;
 		go.AddComponent<T>().lifeTime = 10f;
-		Model(go, "Model");
 		return go;
 	}
 

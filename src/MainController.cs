@@ -118,31 +118,31 @@ public class MainController : MonoBehaviour
 	
 	public void showInfoDialog(GameObject parent, int eventId, string text)
 	{
-		if(dialog != null)
-		{
-			Destroy(dialog);
-		}
-		dialog = NGUITools.AddChild(parent, infoDialogPrefab);
-		UIInfoDialog infoDialog = dialog.GetComponent<UIInfoDialog>();
+		UIInfoDialog infoDialog = openDialog(parent, infoDialogPrefab).GetComponent<UIInfoDialog>();
 		infoDialog.desc.text = text;
 		infoDialog.btn.eventId = eventId;
-		dialog.SetActive(true);
-		dialog.transform.localPosition = new Vector3(0, 0, -10.0f);
-		dialogIsOn = true;
 	}
 	
 	public void showExitConfirmDialog(GameObject parent)
+	{
+		UILogoutDialog exitDialog = openDialog(parent, exitConfirmDialogPrefab).GetComponent<UILogoutDialog>();
+		exitDialog.desc.text = "Are you sure you want to quit?";
+	}
+	
+	/// <summary>
+	/// Replaces the dialog that is up with a copy of prefab in front of parent's UI.
+	/// </summary>
+	private GameObject openDialog(GameObject parent, GameObject prefab)
 	{
 		if(dialog != null)
 		{
 			Destroy(dialog);
 		}
-		dialog = NGUITools.AddChild(parent, exitConfirmDialogPrefab);
-		UILogoutDialog exitDialog = dialog.GetComponent<UILogoutDialog>();
-		exitDialog.desc.text = "Are you sure you want to quit?";
+		dialog = NGUITools.AddChild(parent, prefab);
 		dialog.SetActive(true);
 		dialog.transform.localPosition = new Vector3(0, 0, -10.0f);
 		dialogIsOn = true;
+		return dialog;
 	}
 	
 	public void networkEventHandler(object sender, NetworkController.NetworkEventArg e)

@@ -49,18 +49,13 @@ public class GameServer
 		}
 	}
 
-	// Listens on a background thread until stop().
+	// Listens on a background thread while the program runs.
 	public void start(int port)
 	{
 		listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 		new Thread(serve) { IsBackground = true }.Start();
-	}
-
-	public void stop()
-	{
-		listener.Close();
 	}
 
 	void serve()
@@ -70,7 +65,7 @@ public class GameServer
 			try {
 				ctx = listener.GetContext();
 			} catch (Exception) {
-				return; // closed by stop()
+				return; // the listener is closed
 			}
 			// The client escapes the whole URL with Uri.EscapeUriString, which leaves '&', '+' and '='
 			// as they are: cut at the last "&signed=" and unescape without turning '+' into a space.
@@ -100,7 +95,7 @@ public class GameServer
 	}
 
 	// Answers one request's JSON ({"method":..., "param":{...}}) with the reply's JSON.
-	public string handle(string request)
+	string handle(string request)
 	{
 		lock (this) {
 			// param values as text (strings as they are, numbers and arrays as JSON); a repeated name

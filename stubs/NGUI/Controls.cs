@@ -9,31 +9,22 @@ public class UIPanel : MonoBehaviour
 	public List<UIWidget> widgets = new List<UIWidget>();
 
 	public void AddWidget(UIWidget w) {
-		if (w == null || widgets.Contains(w)) return;
-		widgets.Add(w);
-		w.panel = this;
+		if (w != null && !widgets.Contains(w)) widgets.Add(w);
 	}
 
 	public void RemoveWidget(UIWidget w) {
-		if (w != null && widgets.Remove(w)) w.panel = null;
+		widgets.Remove(w);
 	}
 }
 
-// Lays its active children out in a grid (row by row, `columns` per row, 0 = one row) when it starts
-// or when repositionNow is set; a cell is as large as the largest widget (its local scale) plus padding.
+// Lays its active children out in a grid (row by row, `columns` per row, 0 = one row) when it starts;
+// a cell is as large as the largest widget (its local scale) plus padding.
 public class UITable : MonoBehaviour
 {
 	public int columns;
 	public Vector2 padding = Vector2.zero;
-	public bool repositionNow;
 
-	void Start() { Reposition(); }
-
-	void LateUpdate() {
-		if (repositionNow) { repositionNow = false; Reposition(); }
-	}
-
-	public void Reposition() {
+	void Start() {
 		List<Transform> list = new List<Transform>();
 		Vector2 cell = Vector2.zero;
 		foreach (Transform t in transform) {

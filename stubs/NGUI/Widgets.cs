@@ -57,7 +57,6 @@ public class UIFont : MonoBehaviour
 
 public class UIWidget : MonoBehaviour
 {
-	public UIPanel panel;
 	bool mChanged = true;
 
 	public virtual Material material { get { return null; } }
@@ -87,8 +86,8 @@ public class UISprite : UIWidget
 {
 	public UIAtlas atlas;
 	[SerializeField] string mSpriteName;
-	// The sprite's inner and outer rectangles in the atlas (pixels or texture coordinates, as the atlas says).
-	protected Rect mInner, mOuter;
+	// The sprite's inner rectangle in the atlas (pixels or texture coordinates, as the atlas says).
+	protected Rect mInner;
 
 	public string spriteName {
 		get { return mSpriteName; }

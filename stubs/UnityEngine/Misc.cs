@@ -110,33 +110,14 @@ namespace UnityEngine
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
-	public class AnimationClip : Object { }
+	public class AnimationState { }
 
-	public class AnimationState
-	{
-		public string name;
-		public AnimationClip clip;
-	}
-
-	// Holds its clips by name; nothing is animated.
+	// The placeholder art has no clips, so every clip name gives null; nothing is animated.
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
-		public AnimationClip[] clips = new AnimationClip[0];
 		public WrapMode wrapMode;
 
-		public AnimationState this[string name] {
-			get {
-				foreach (AnimationClip c in clips) if (c != null && c.name == name) return new AnimationState { name = name, clip = c };
-				return clip != null && clip.name == name ? new AnimationState { name = name, clip = clip } : null;
-			}
-		}
-		public void AddClip(AnimationClip clip, string newName) {
-			AnimationClip[] all = new AnimationClip[clips.Length + 1];
-			clips.CopyTo(all, 0);
-			all[clips.Length] = clip.name == newName ? clip : new AnimationClip { name = newName };
-			clips = all;
-		}
+		public AnimationState this[string name] { get { return null; } }
 		public void CrossFade(string animation) { }
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's physics (not the real engine): Rigidbody (mass 1) moved with gravity, velocity and
-// forces in the fixed step; Sphere/Box colliders tested for overlap (boxes as the world axis-aligned box around them)
+// Stand-in for Unity's physics (not the real engine): Rigidbody (mass 1) moved by gravity and its velocity
+// (an impulse changes it) in the fixed step; Sphere/Box colliders tested for overlap (boxes as the world axis-aligned box around them)
 // in the x-y plane only: the game looks along z through an orthographic camera and uses z as draw order;
 // OnTriggerEnter/OnTriggerExit sent to both objects when a pair with a trigger starts or stops touching.
 using System;
@@ -7,21 +7,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Impulse = 1 }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool useGravity = true, isKinematic;
-		[NonSerialized] internal Vector3 force;
+		public bool useGravity = true;
 
-		public void AddForce(Vector3 f, ForceMode mode) {
-			switch (mode) {
-				case ForceMode.Force: case ForceMode.Acceleration: force += f; break;
-				default: velocity += f; break;
-			}
-		}
-		public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode) { AddForce(f, mode); }
+		// An impulse on a body of mass 1 changes its velocity by f.
+		public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode) { velocity += f; }
 	}
 
 	public class Collider : Component
@@ -70,10 +64,8 @@ namespace UnityEngine
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.comps) {
 					Rigidbody rb = c as Rigidbody;
-					if (rb != null && !rb.isKinematic) {
+					if (rb != null) {
 						if (rb.useGravity) rb.velocity += gravity * dt;
-						rb.velocity += rb.force * dt;
-						rb.force = Vector3.zero;
 						rb.transform.position += rb.velocity * dt;
 					}
 					if (c is Collider && ((Collider)c).enabled) colliders.Add((Collider)c);
