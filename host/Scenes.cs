@@ -114,7 +114,7 @@ public static class Scenes
 	{
 		GameObject panel = Root();
 		Obj("Credits", panel).AddComponent<CreditController>();
-		Label(panel, "CreditsText", "Credits");
+		Label(panel, "CreditsText", TextString.CREDIT);
 		Button(panel, "BackBtn").AddComponent<UILoadSceneBtn>().scene = Utility.SCENE.Menu;
 	}
 

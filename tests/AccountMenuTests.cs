@@ -306,15 +306,15 @@ public class MenuTests
 		Assert.Null(Commands.Find("Hearts/Heart"));
 		Assert.Equal(6, AsPlayer.All("Hearts/HeartDown").Count);
 		int before = TimerSeconds();
-		Assert.InRange(before, 290, 300);
+		Assert.InRange(before, 590, 600);
 		Engine.Run(2f);
 		Assert.InRange(before - TimerSeconds(), 1, 3);
 
-		// The rest of the five minutes is skipped; at zero the menu asks the server again.
+		// The rest of the ten minutes is skipped; at zero the menu asks the server again.
 		MainController.playerStats.heartTimer.reset(1f);
 		List<NetworkController.NetworkEventArg> events = World.Events(MainController.networkController, () => Engine.Run(2f));
 		Assert.Contains(events, e => e.Type == (int)NetworkController.NETWORK_EVENT.CHECK_LIFE);
-		Assert.InRange(TimerSeconds(), 280, 300);
+		Assert.InRange(TimerSeconds(), 580, 600);
 	}
 
 	// The refill countdown "m:s" in seconds.
@@ -605,6 +605,8 @@ public class MenuTests
 		AsPlayer.Do("press SettingBtn");
 		AsPlayer.Do("press CreditsBtn");
 		AsPlayer.Until(7);
+		Assert.StartsWith(TextString.ABOUT, AsPlayer.Text("CreditsText"));
+		Assert.Contains("CREDITS", AsPlayer.Text("CreditsText"));
 		Assert.True(MainController.soundController.musicSource.isPlaying);
 		AsPlayer.Do("press BackBtn");
 		AsPlayer.Until(1);
