@@ -76,6 +76,7 @@ public class CollectionController : MonoBehaviour
 		NGUITools.Destroy(tab);
 		for (int i = 0; i < uiCards.Length; i++) {
 			UICard uiCard = uiCards[i];
+			if (uiCard == null) continue;
 			clippingPanel.RemoveWidget(uiCard.image);
 			clippingPanel.RemoveWidget(uiCard.text);
 		}

@@ -54,8 +54,8 @@ public class InventoryController : MonoBehaviour
 	/// </summary>
 	public void setupInventory( Dictionary<int, InventoryItem> items )
 	{
-		// Sized to the item count only; the empty padding slots are not stored here.
-		uiInventoryItem = new UIInventoryItem[items.Count]; 
+		// Sized for the items and the empty padding slots, so resetInventory unregisters them all.
+		uiInventoryItem = new UIInventoryItem[Mathf.Max(items.Count, 10)]; 
 		
 		int uiCounter = 0;
 		foreach(InventoryItem item in items.Values) 
@@ -86,6 +86,7 @@ public class InventoryController : MonoBehaviour
 			GameObject go = NGUITools.AddChild(tab, inventoryItemPrefab);
 			UIInventoryItem uiitem = go.GetComponent<UIInventoryItem>() as UIInventoryItem;  
 			clippingPanel.AddWidget(uiitem.bg); 
+			uiInventoryItem[i] = uiitem;
 		}
 	}
 	
@@ -202,12 +203,13 @@ public class InventoryController : MonoBehaviour
 	public void resetInventory() 
 	{ 
 		NGUITools.Destroy(tab); 
-		// Only the stored item slots are walked, so the padding slots are not unregistered here.
+		// Every slot is walked, the padding slots too, so no destroyed widget stays with the panel.
 		for (int i = 0; i < uiInventoryItem.Length; ++i) 
 		{
 			UIInventoryItem uiItem = uiInventoryItem[i] as UIInventoryItem;
 			clippingPanel.RemoveWidget(uiItem.icon);  
 			clippingPanel.RemoveWidget (uiItem.quantity);  
+			clippingPanel.RemoveWidget(uiItem.bg);  
 		}
 		GameObject go = NGUITools.AddChild(clippingPanelObj, tablePrefab);
 		UITable tableScript = go.GetComponent<UITable>()as UITable;

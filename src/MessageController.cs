@@ -32,9 +32,8 @@ public class MessageController : MonoBehaviour
 		MainController.networkController.networkEventChange += new NetworkController.NetworkEventHandler ( networkEventHandler );
 		UIClaimRewardBtn.rewardClaim 					+= new UIClaimRewardBtn.RewardClaimEventHandler	(RewardClaimEventHandler);
 		
-		// Sized here and sized again inside setupMessages; a null messages dictionary throws here
-		// before the check in setupMessages.
-		uiMessageItems	= new UIMessageItem[MainController.playerStats.messages.Values.Count];
+		// Sized here and sized again inside setupMessages; a null messages dictionary gives none.
+		uiMessageItems	= new UIMessageItem[MainController.playerStats.messages != null ? MainController.playerStats.messages.Values.Count : 0];
 		setupMessages();
 	}
 	

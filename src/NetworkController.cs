@@ -99,9 +99,9 @@ public class NetworkController : MonoBehaviour
 	{
 		string signed = md5(method);
 		
-	    string url = (Environment.GetEnvironmentVariable("GATEWAY_URL") ?? "http://api.example/gateway.php")+"?request="+request+"&signed="+signed;
+	    string url = (Environment.GetEnvironmentVariable("GATEWAY_URL") ?? "http://api.example/gateway.php")+"?request="+WWW.EscapeURL(request)+"&signed="+signed;
 		
-		return new WWW(Uri.EscapeUriString(url));
+		return new WWW(url);
 	}
 	
 	private string account;
@@ -126,7 +126,7 @@ public class NetworkController : MonoBehaviour
 			this.pass = pass;
 		}
 
-		string request = "{\"method\":\"login\",\"param\":{\"account\":\""+this.account+"\",\"password\":\""+this.pass+"\"}}";
+		string request = "{\"method\":\"login\",\"param\":{\"account\":\""+this.account.Replace("\\", "\\\\").Replace("\"", "\\\"")+"\",\"password\":\""+this.pass+"\"}}";
 		
 		WWW www = prepareRequest(request, "login");
 		StartCoroutine(WaitForLoginRequest(www,loginMethod));
@@ -146,7 +146,7 @@ public class NetworkController : MonoBehaviour
 		
 		int source = (Application.platform == RuntimePlatform.Android) ? 1 : 0;
 		
-		string request = "{\"method\":\"register\",\"param\":{\"account\":\""+this.account+"\",\"password\":\""+this.pass+"\",\"nickname\":\"\",\"deviceId\":\""+SystemInfo.deviceUniqueIdentifier +"\",\"source\":\""+source+"\"}}";
+		string request = "{\"method\":\"register\",\"param\":{\"account\":\""+this.account.Replace("\\", "\\\\").Replace("\"", "\\\"")+"\",\"password\":\""+this.pass+"\",\"nickname\":\"\",\"deviceId\":\""+SystemInfo.deviceUniqueIdentifier +"\",\"source\":\""+source+"\"}}";
 		
 		WWW www = prepareRequest(request, "register");
 		StartCoroutine(WaitForRegisterRequest(www));
@@ -331,7 +331,7 @@ public class NetworkController : MonoBehaviour
 	public string md5(string str)
 	{
 		str = str + "SALT_PLACEHOLDER";
-        byte[] encodedPassword = Encoding.Default.GetBytes(str);
+        byte[] encodedPassword = Encoding.UTF8.GetBytes(str);
         byte[] hash = ((HashAlgorithm)new MD5CryptoServiceProvider()).ComputeHash(encodedPassword);
         string encoded = BitConverter.ToString(hash).Replace("-", string.Empty);
         return encoded.ToLower();
@@ -481,6 +481,9 @@ public class NetworkController : MonoBehaviour
 			}
 			else if (N["resultCode"] != null)
 			{
+				NetworkEventArg arg = new NetworkEventArg();
+				arg.Type = 9;
+				onNetworkEventChange(arg);
 			}
 		}
 	}
@@ -514,6 +517,9 @@ public class NetworkController : MonoBehaviour
 			}
 			else if (N["resultCode"] != null)
 			{
+				NetworkEventArg arg = new NetworkEventArg();
+				arg.Type = 9;
+				onNetworkEventChange(arg);
 			}
 		}
 	}
@@ -551,6 +557,9 @@ public class NetworkController : MonoBehaviour
 			}
 			else if (N["resultCode"] != null)
 			{
+				NetworkEventArg arg = new NetworkEventArg();
+				arg.Type = 9;
+				onNetworkEventChange(arg);
 			}
 		}
 	}
@@ -590,6 +599,9 @@ public class NetworkController : MonoBehaviour
 			}
 			else if (N["resultCode"] != null)
 			{
+				NetworkEventArg arg = new NetworkEventArg();
+				arg.Type = 9;
+				onNetworkEventChange(arg);
 			}
 		}
 	}

@@ -116,6 +116,7 @@ public class RegistrationController : MonoBehaviour {
                 break;
 
             case 9:
+                Destroy(MainController.loadingUI);
                 
                 // The network error dialog is shown only when loaded level 4 is active.
                 if(Application.loadedLevel == 4)

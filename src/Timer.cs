@@ -50,8 +50,8 @@ public class Timer {
 	}
 	
 	public string getTimeString(){
-		// Seconds are not zero-padded: 65 s shows "1:5".
-		return string.Format("{0}:{1}", displayMinutes, displaySeconds);
+		// Seconds are zero-padded: 65 s shows "1:05".
+		return string.Format("{0}:{1:00}", displayMinutes, displaySeconds);
 	}
 	
 	

@@ -50,8 +50,9 @@ public class XMLNode : Hashtable {
 						for (int j = 0; j <= i; j++) {
 							errors += ">" + parts[j];
 						}
+						// The path goes on past a value: it does not resolve.
+						return null;
 					}
-					// A value that is not a list ends the walk, even if segments remain.
 					return next;
 				}
 			}

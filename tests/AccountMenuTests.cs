@@ -164,6 +164,12 @@ public class AccountTests
 		Assert.Equal("Account has existed!", AsPlayer.Text("InfoDialog/Desc"));
 		AsPlayer.Do("press OkBtn");
 
+		// The whole name reaches the server, which answers for it.
+		AsPlayer.Do("type UsernameReg c#fan");
+		AsPlayer.Do("press RegisterBtn");
+		Assert.Equal("Account format is wrong!", AsPlayer.Text("InfoDialog/Desc"));
+		AsPlayer.Do("press OkBtn");
+
 		AsPlayer.Do("type PasswordReg");
 		Assert.Empty(World.Events(MainController.networkController, () => AsPlayer.Do("press RegisterBtn")));
 		Assert.Null(Commands.Find("LoadingUI"));
@@ -245,8 +251,23 @@ public class AccountTests
 	[Fact]
 	public void ServerDownShowsNetworkErrorAndOkRetries()
 	{
-		AsPlayer.Menu();
 		string gateway = Environment.GetEnvironmentVariable("GATEWAY_URL");
+		Environment.SetEnvironmentVariable("GATEWAY_URL", "http://127.0.0.1:" + World.FreePort() + "/gateway.php");
+		try {
+			// From the login form: the loading overlay goes when the error comes.
+			AsPlayer.Boot();
+			AsPlayer.Until(4);
+			AsPlayer.Do("type Username diver");
+			AsPlayer.Do("type Password " + AsPlayer.Password);
+			AsPlayer.Do("press LoginBtn");
+			Assert.Equal("Network error, please try again!", AsPlayer.Text("InfoDialog/Desc"));
+			Assert.Null(Commands.Find("LoadingUI"));
+		} finally {
+			Environment.SetEnvironmentVariable("GATEWAY_URL", gateway);
+		}
+
+		Engine.Reset();
+		AsPlayer.Menu();
 		Environment.SetEnvironmentVariable("GATEWAY_URL", "http://127.0.0.1:" + World.FreePort() + "/gateway.php");
 		try {
 			AsPlayer.Restart();
@@ -452,6 +473,8 @@ public class MenuTests
 		AsPlayer.Do("press InventoryOkBtn");
 		Engine.Run(0.5f);
 		Assert.Null(Commands.Find("Inventory"));
+		// Each rebuild let go of the old slots' widgets.
+		Assert.DoesNotContain(MenuController.inventoryController.clippingPanel.widgets, w => w == null);
 	}
 
 	[Fact]

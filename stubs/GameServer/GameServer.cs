@@ -67,8 +67,8 @@ public class GameServer
 			} catch (Exception) {
 				return; // the listener is closed
 			}
-			// The client escapes the whole URL with Uri.EscapeUriString, which leaves '&', '+' and '='
-			// as they are: cut at the last "&signed=" and unescape without turning '+' into a space.
+			// The client escapes the request as one query value (WWW.EscapeURL: a space is '+'), so it
+			// ends at "&signed=".
 			string raw = ctx.Request.RawUrl;
 			int q = raw.IndexOf('?');
 			string query = q < 0 ? "" : raw.Substring(q + 1);
@@ -80,7 +80,7 @@ public class GameServer
 				body = "{\"resultCode\":-99}";
 			} else {
 				try {
-					body = handle(Uri.UnescapeDataString(query.Substring(8, (end < 0 ? query.Length : end) - 8)));
+					body = handle(WebUtility.UrlDecode(query.Substring(8, (end < 0 ? query.Length : end) - 8)));
 				} catch (Exception e) {
 					status = 400;
 					body = new JsonObject { ["resultCode"] = -99, ["message"] = e.Message }.ToJsonString();
