@@ -16,9 +16,9 @@ public class CombineMeshes : MonoBehaviour {
 
         for (var i = 0; i < meshFilters.Length; i++ ) {
             combine[i].mesh = meshFilters[i].sharedMesh;
-            // Vertices are baked into world space, and the combined mesh is then drawn through
-            // this object's transform as well.
-            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            // Vertices are baked into this object's local space, since the combined mesh is drawn
+            // through its transform.
+            combine[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
             meshFilters[i].gameObject.active = false;
         }
         transform.GetComponent< MeshFilter >().mesh = new Mesh();

@@ -196,11 +196,13 @@ public class Enemy : DynamicObject
 
 	/// <summary>
 	/// The change is skipped if it would bring the speed to zero or below, so speed stays positive.
+	/// The speed the AI moves by changes in the same proportion.
 	/// </summary>
 	public void updateSpeed(int amount)
 	{
 		if (_enemyAI.moveSpeed + amount > 0)
 		{
+			_enemyAI.calculatedSpeed *= (_enemyAI.moveSpeed + amount) / _enemyAI.moveSpeed;
 			_enemyAI.moveSpeed += amount;
 		}
 	}
@@ -405,8 +407,10 @@ public class Enemy : DynamicObject
 
 		    // Attack Range
 		    case 4: 
-				// Blowfish types never start an attack through range. They die on a bane instead.
-				if (Type.EnemyType != Utility.EnemyType.BlowFish0 &&
+				// Blowfish types never start an attack through range. They die on a bane instead. A
+				// dying fish starts none either.
+				if (CurrentState != State.PreKilled && CurrentState != State.Killed &&
+				    Type.EnemyType != Utility.EnemyType.BlowFish0 &&
 				    Type.EnemyType != Utility.EnemyType.BlowFish1 &&
 				    Type.EnemyType != Utility.EnemyType.BlowFish2 &&
 				    Type.EnemyType != Utility.EnemyType.BlowFish3)
@@ -440,6 +444,10 @@ public class Enemy : DynamicObject
 		    // Edible Bane
 		    case 6: 
 
+				// A dying fish keeps dying.
+				if (CurrentState == State.PreKilled || CurrentState == State.Killed)
+					break;
+
 				// The state is set before the hit, so a damaging bane leaves the enemy in Attacked
 				// with Idle as its previous state.
 				CurrentState = State.Idle;
@@ -472,6 +480,9 @@ public class Enemy : DynamicObject
 
 	private void OnTriggerExit(Collider other)
 	{
+		// Leaving a bane or a range does not bring a dying fish back.
+		if (CurrentState == State.PreKilled || CurrentState == State.Killed)
+			return;
 		int tagValue = int.Parse(other.tag);
 		switch (tagValue)
 		{

@@ -21,8 +21,8 @@ public class EnemyAI : MonoBehaviour {
 
 	protected Vector3 moveAmount;
 
-	//MoveSpeed, calculating once to be light
-	protected float calculatedSpeed;
+	//MoveSpeed, calculating once to be light; Enemy.updateSpeed scales it with moveSpeed
+	public float calculatedSpeed;
 	protected float calculatedBackwardSpeed;
 
 	bool slowedDown;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class EnemyWhaleAI : EnemyAI
 {
 	/// <summary>
-	/// Counts flips, so the first turn can be half the size of later ones.
+	/// Counts flips.
 	/// </summary>
 	private int i;
 
@@ -25,8 +25,8 @@ public class EnemyWhaleAI : EnemyAI
     }
 	
     /// <summary>
-    /// The first flip turns 240 degrees and each later one 480, undoing the last turn and facing
-    /// the other way. Worked number: the 120 degree start plus 240 gives 360.
+    /// Every flip turns 240 degrees, from the 120 degree yaw of one side to that of the other:
+    /// 120 - 240 gives -120, and -120 + 240 gives 120 again.
     /// </summary>
     private void flip()
     {
@@ -36,7 +36,7 @@ public class EnemyWhaleAI : EnemyAI
         if (moveLeft)
         {
 			if (i > 1)
-			myTransform.Rotate(Vector3.up, 480, Space.World);
+			myTransform.Rotate(Vector3.up, 240, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, 240, Space.World);
 
@@ -44,7 +44,7 @@ public class EnemyWhaleAI : EnemyAI
         else
         {
 			if (i > 1)
-			myTransform.Rotate(Vector3.up, -480, Space.World);
+			myTransform.Rotate(Vector3.up, -240, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, -240, Space.World);
         }

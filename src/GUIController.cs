@@ -139,12 +139,13 @@ public class GUIController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The label jumps to the new total, then coinTicker counts PrevCoin up toward CurrentCoin at
-	/// one coin per 0.1 s. Each call starts another ticker by name, and none is ever stopped.
+	/// The label shows the count so far, then coinTicker counts PrevCoin up toward CurrentCoin at
+	/// one coin per 0.1 s. Each call restarts the one ticker by name.
 	/// </summary>
 	public void UpdateCoinNumber()
 	{			
-		coinText.text = LevelController.statsController.CurrentCoin.ToString();
+		coinText.text = LevelController.statsController.PrevCoin.ToString();
+		StopCoroutine("coinTicker");
 		StartCoroutine("coinTicker");
 		
 	}

@@ -298,6 +298,12 @@ public class LevelController : MonoBehaviour
 		guiController.activePauseScreen(Pause);
 	}
 
+    // The player's stats outlive the level: let go of them with it.
+    void OnDestroy()
+    {
+        MainController.playerStats.playerStatsChange -= new PlayerStats.PlayerStatsEventHandler(playerStatsEventHandler);
+    }
+
     public void playerStatsEventHandler(object sender, PlayerStats.PlayerStatsEventArg e)
     {
         if (e.StatsType == 2)//Missiles

@@ -46,7 +46,7 @@ public class TreasureController : MonoBehaviour {
 	}
 	
 	public void destroyTreasure(GameObject objectToDestroy){
-		treasuresLost--;
+		treasuresLost++;
 		Destroy(objectToDestroy);
 	}
 	

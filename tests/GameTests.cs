@@ -122,6 +122,44 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
+	public void AWhaleTurnsAtEachEdgeToFaceTheOtherWay()
+	{
+		InGame.Play();
+		Enemy whale = InGame.Spawn(Utility.EnemyType.YELLOW_WHALE, 4, -10);
+		Vector3 start = whale.transform.forward;
+		List<Vector3> facing = new List<Vector3>();
+		// Into the right edge, back, into the left edge, back.
+		foreach (float x in new[] { 11f, 0f, -11f, 0f }) {
+			whale.transform.position = new Vector3(x, -10, 0);
+			Engine.Step();
+			facing.Add(whale.transform.forward);
+		}
+		Assert.Equal(-start.x, facing[1].x, 3);
+		Assert.Equal(start.x, facing[3].x, 3);
+	}
+
+	[Fact]
+	public void CombinedMeshesStayWhereTheirPartsWereUnderAMovedTurnedScaledObject()
+	{
+		GameObject island = new GameObject("Island");
+		island.transform.position = new Vector3(5, 2, 0);
+		island.transform.rotation = Quaternion.Euler(0, 0, 90);
+		island.transform.localScale = new Vector3(2, 2, 2);
+		island.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+		island.AddComponent<MeshRenderer>();
+		GameObject sand = new GameObject("Sand");
+		sand.transform.parent = island.transform;
+		sand.transform.localPosition = new Vector3(1, 0, 0);
+		sand.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(0, 1, 0) } };
+		island.AddComponent<CombineMeshes>();
+		Engine.Step();
+		// Drawn through the island's transform, the vertex is where the sand had it.
+		Vector3 v = island.transform.localToWorldMatrix.MultiplyPoint3x4(island.GetComponent<MeshFilter>().mesh.vertices[0]);
+		Vector3 was = sand.transform.localToWorldMatrix.MultiplyPoint3x4(new Vector3(0, 1, 0));
+		Assert.True((v - was).magnitude < 1e-3f, v + " is not " + was);
+	}
+
+	[Fact]
 	public void AHeldTapThrowsAPowerCoconutThatKillsAFishForScoreAngerAndACoinThatFliesToTheCounter()
 	{
 		InGame.Play();

@@ -157,6 +157,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
+		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float until;
@@ -200,7 +201,14 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) {
 			MethodInfo m = Engine.Find(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Run((IEnumerator)m.Invoke(this, null));
+			Coroutine co = Run((IEnumerator)m.Invoke(this, null));
+			if (co != null) co.method = methodName;
+			return co;
+		}
+		// Stops the coroutines started by that method name.
+		public void StopCoroutine(string methodName) {
+			foreach (Coroutine co in routines) if (co.method == methodName) co.done = true;
+			routines.RemoveAll(co => co.method == methodName);
 		}
 		Coroutine Run(IEnumerator routine) {
 			if (!go.activeInHierarchy) {
@@ -265,6 +273,11 @@ namespace UnityEngine
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Matrix4x4 localToWorldMatrix { get { Matrix4x4 m = Matrix4x4.TRS(localPosition, localRotation, localScale); return parentT == null ? m : parentT.localToWorldMatrix * m; } }
+		public Matrix4x4 worldToLocalMatrix { get {
+			Quaternion r = Quaternion.Inverse(localRotation);
+			Matrix4x4 m = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f / localScale.x, 1f / localScale.y, 1f / localScale.z)) * Matrix4x4.TRS(r * -localPosition, r, Vector3.one);
+			return parentT == null ? m : m * parentT.worldToLocalMatrix;
+		} }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
