@@ -188,7 +188,7 @@ public class GUIController : MonoBehaviour
 	public void UpdateHealthBar(float h)
 	{
 		healthText.text = h+"/"+MainController.playerStats.playerHealth;
-		healthBar.sliderValue = h/(float)MainController.playerStats.playerHealth;
+		healthBar.sliderValue = h/MainController.playerStats.playerHealth;
 	}
 	
 	public void UpdateUltimateBar(float number)

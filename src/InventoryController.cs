@@ -61,7 +61,7 @@ public class InventoryController : MonoBehaviour
 		foreach(InventoryItem item in items.Values) 
 		{
 			GameObject go = NGUITools.AddChild(tab, inventoryItemPrefab);
-			UIInventoryItem uiitem = go.GetComponent<UIInventoryItem>() as UIInventoryItem;
+			UIInventoryItem uiitem = go.GetComponent<UIInventoryItem>();
 			Hashtable shopItems = MainController.playerStats._shopConfig.shopItems;
 			ShopItem shopItem = shopItems[item.id] as ShopItem;
 			// Display fields are copied from the shop config onto the player's item, so the item
@@ -84,7 +84,7 @@ public class InventoryController : MonoBehaviour
 		for( int i = uiCounter; i < 10; ++i) 
 		{ 
 			GameObject go = NGUITools.AddChild(tab, inventoryItemPrefab);
-			UIInventoryItem uiitem = go.GetComponent<UIInventoryItem>() as UIInventoryItem;  
+			UIInventoryItem uiitem = go.GetComponent<UIInventoryItem>();  
 			clippingPanel.AddWidget(uiitem.bg); 
 			uiInventoryItem[i] = uiitem;
 		}
@@ -206,13 +206,13 @@ public class InventoryController : MonoBehaviour
 		// Every slot is walked, the padding slots too, so no destroyed widget stays with the panel.
 		for (int i = 0; i < uiInventoryItem.Length; ++i) 
 		{
-			UIInventoryItem uiItem = uiInventoryItem[i] as UIInventoryItem;
+			UIInventoryItem uiItem = uiInventoryItem[i];
 			clippingPanel.RemoveWidget(uiItem.icon);  
 			clippingPanel.RemoveWidget (uiItem.quantity);  
 			clippingPanel.RemoveWidget(uiItem.bg);  
 		}
 		GameObject go = NGUITools.AddChild(clippingPanelObj, tablePrefab);
-		UITable tableScript = go.GetComponent<UITable>()as UITable;
+		UITable tableScript = go.GetComponent<UITable>();
 		tableScript.padding = new Vector2(2f,2f);
 		go.transform.parent = clippingPanelObj.transform;
 		// Fixed placement inside the clipping panel, which the new table needs in order to line up
@@ -234,7 +234,7 @@ public class InventoryController : MonoBehaviour
 			Destroy (MainController.dialog); 
 		}
 		MainController.dialog = NGUITools.AddChild(inventory, dialogPrefab);
-		UIUseItemDialog confirmDialog = MainController.dialog.GetComponent<UIUseItemDialog>() as UIUseItemDialog; 
+		UIUseItemDialog confirmDialog = MainController.dialog.GetComponent<UIUseItemDialog>(); 
 		confirmDialog.confirmBtn.item = item;
 		MainController.dialog.SetActive( true );
 		// z = -10 draws the dialog in front of the panel.
@@ -252,7 +252,7 @@ public class InventoryController : MonoBehaviour
 	
 	public void networkEventHandler(object sender, NetworkController.NetworkEventArg e)
 	{
-		int type = (int)e.Type;
+		int type = e.Type;
 		switch (type) 
 		{
 		case (int) NetworkController.NETWORK_EVENT.USE_UPGRADE_ITEM:

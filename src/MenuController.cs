@@ -212,7 +212,7 @@ public class MenuController : MonoBehaviour
 			Destroy (MainController.dialog); 
 		}
 		MainController.dialog = NGUITools.AddChild(main, dialogPrefab);
-		UILogoutDialog logoutdialog = MainController.dialog.GetComponent<UILogoutDialog>() as UILogoutDialog;  
+		UILogoutDialog logoutdialog = MainController.dialog.GetComponent<UILogoutDialog>();  
 		logoutdialog.desc.text = "Are you sure you want to log out?.";
 		MainController.dialog.SetActive( true );
 		MainController.dialog.transform.localPosition = new Vector3(0, 0, -10.0f); 
@@ -238,7 +238,7 @@ public class MenuController : MonoBehaviour
 			Destroy (MainController.dialog); 
 		}
 		MainController.dialog = NGUITools.AddChild(main, purchaseConfirmDialogPrefab);
-		UIPurchaseDialog confirmDialog 						= MainController.dialog.GetComponent<UIPurchaseDialog>() as UIPurchaseDialog; 
+		UIPurchaseDialog confirmDialog 						= MainController.dialog.GetComponent<UIPurchaseDialog>(); 
 		confirmDialog.confirmPurchaseBtn.Item 				= item;
 		
 		// Not enough coin: the confirm button is hidden and Cancel moves to the center at y = -40.
@@ -260,7 +260,7 @@ public class MenuController : MonoBehaviour
 			Destroy (MainController.dialog); 
 		}
 		MainController.dialog = NGUITools.AddChild(main, purchaseConfirmDialogPrefab);
-		UIPurchaseDialog confirmDialog 						= MainController.dialog.GetComponent<UIPurchaseDialog>() as UIPurchaseDialog; 
+		UIPurchaseDialog confirmDialog 						= MainController.dialog.GetComponent<UIPurchaseDialog>(); 
 		confirmDialog.confirmPurchaseBtn.cashShopItem 		= item;
 		confirmDialog.desc.text  							= "Are you sure?";
 			 
@@ -276,7 +276,7 @@ public class MenuController : MonoBehaviour
 			Destroy (MainController.dialog); 
 		}
 		MainController.dialog = NGUITools.AddChild(main, receiveRewardConfirmDialogPrefab);
-		UIReceiveRewardDialog confirmDialog 				= MainController.dialog.GetComponent<UIReceiveRewardDialog>() as UIReceiveRewardDialog; 
+		UIReceiveRewardDialog confirmDialog 				= MainController.dialog.GetComponent<UIReceiveRewardDialog>(); 
 		confirmDialog.confirmBtn.message 					= message;
 		confirmDialog.desc.text  							= "Are you sure?"; 
 			 

@@ -49,7 +49,7 @@ public class MessageController : MonoBehaviour
 			{
 				GameObject go = null;     
 				go = NGUITools.AddChild(tab, messagesItemPrefab);
-				UIMessageItem uiitem = go.GetComponent<UIMessageItem>() as UIMessageItem;
+				UIMessageItem uiitem = go.GetComponent<UIMessageItem>();
 				uiMessageItems[uiCounter] = uiitem;
 				// Types outside 1–5 get an item with no setup call, but its widgets are still
 				// registered.
@@ -70,7 +70,7 @@ public class MessageController : MonoBehaviour
 				}else if(message.type == (int) MessageController.MSG_TYPE.CARD )
 				{
 					CollectionConfig cards = MainController.playerStats.collectionConfig;
-					CardItem card 		= cards.cardItems[message.itemId] as CardItem;
+					CardItem card 		= cards.cardItems[message.itemId];
 					uiitem.setup( card.image, "Fish Card", message ); 
 				}
 					
@@ -207,7 +207,7 @@ public class MessageController : MonoBehaviour
 				{
 					if(MainController.playerStats.cards.ContainsKey(itemId))
 					{
-						Card existcard = MainController.playerStats.cards[itemId] as Card;
+						Card existcard = MainController.playerStats.cards[itemId];
 						existcard.quantity += qty; 
 					}
 					else
@@ -224,14 +224,14 @@ public class MessageController : MonoBehaviour
 				NGUITools.Destroy(tab);  
 				for(int i = 0; i < uiMessageItems.Length; ++i)
 				{
-					UIMessageItem uiItem 	= uiMessageItems[i] as UIMessageItem;
+					UIMessageItem uiItem 	= uiMessageItems[i];
 					clippingPanel.RemoveWidget( uiItem.icon);   
 					clippingPanel.RemoveWidget( uiItem.uiBtn);   
 					clippingPanel.RemoveWidget( uiItem.desc);   
 					clippingPanel.RemoveWidget( uiItem.bg);   
 				}
 				GameObject go = NGUITools.AddChild(clippingPanelObj, tablePrefab); 
-				UITable tableScript	= go.GetComponent<UITable>() as UITable; 
+				UITable tableScript	= go.GetComponent<UITable>(); 
 				tableScript.padding = new Vector2(1f,1f);
 				// One column, so the messages stack in a single vertical list.
 				tableScript.columns = 1;

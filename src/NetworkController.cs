@@ -332,7 +332,7 @@ public class NetworkController : MonoBehaviour
 	{
 		str = str + "SALT_PLACEHOLDER";
         byte[] encodedPassword = Encoding.UTF8.GetBytes(str);
-        byte[] hash = ((HashAlgorithm)new MD5CryptoServiceProvider()).ComputeHash(encodedPassword);
+        byte[] hash = new MD5CryptoServiceProvider().ComputeHash(encodedPassword);
         string encoded = BitConverter.ToString(hash).Replace("-", string.Empty);
         return encoded.ToLower();
 	}

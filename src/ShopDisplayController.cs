@@ -171,7 +171,7 @@ public class ShopDisplayController : MonoBehaviour {
             GameObject newItem = null;
             if (itm.id == 11 || itm.id == 12 || itm.id == 13 || itm.id == 14)
             {
-                newItem = (GameObject)NGUITools.AddChild(atkTab, shopItemPrefab);
+                newItem = NGUITools.AddChild(atkTab, shopItemPrefab);
                 UIShopItem shopItm = newItem.GetComponent<UIShopItem>();
                 shopItm.setup(itm.itemImage, itm.desc, itm);
                 clippingPanel.AddWidget(shopItm.icon);
@@ -196,7 +196,7 @@ public class ShopDisplayController : MonoBehaviour {
             }
             else
             {
-                newItem = (GameObject)NGUITools.AddChild(defTab, shopItemPrefab);
+                newItem = NGUITools.AddChild(defTab, shopItemPrefab);
                 UIShopItem shopItm = newItem.GetComponent<UIShopItem>();
                 shopItm.setup(itm.itemImage, itm.desc, itm);
                 clippingPanelDef.AddWidget(shopItm.icon);
@@ -246,7 +246,7 @@ public class ShopDisplayController : MonoBehaviour {
             CashShopItem itm = cashShopItems[i];
             GameObject newItem = null;
 
-            newItem = (GameObject) NGUITools.AddChild(cashShopItemTab, cashShopItemPrefab);
+            newItem = NGUITools.AddChild(cashShopItemTab, cashShopItemPrefab);
             UICashShopItem cashShopItm = newItem.GetComponent<UICashShopItem>();
             cashShopItm.setup(itm.img, itm.desc, itm);
             cashShopClippingPanel.AddWidget(cashShopItm.icon);
@@ -271,7 +271,7 @@ public class ShopDisplayController : MonoBehaviour {
             CashShopItem itm = coinShopItems[i];
             GameObject newItem = null;
 
-            newItem = (GameObject) NGUITools.AddChild(coinShopItemTab, coinShopItemPrefab);
+            newItem = NGUITools.AddChild(coinShopItemTab, coinShopItemPrefab);
             UICashShopItem coinShopItm = newItem.GetComponent<UICashShopItem>();
             coinShopItm.setup(itm.img, itm.desc, itm);
             coinShopClippingPanel.AddWidget(coinShopItm.icon);

@@ -59,7 +59,7 @@ public class StatsController : MonoBehaviour {
 			string enemyList = "[";
 			foreach(KeyValuePair<Utility.EnemyType, int> entry in enemyKilledTable){
 					int key = (int)entry.Key;
-					int val = (int)entry.Value;
+					int val = entry.Value;
 					string enemyItem = "{\"id\":\"" + key + "\",\"qty\":\"" + val + "\"},";
 					enemyList += enemyItem;	
 			}

@@ -26,7 +26,7 @@ public class XMLNode : Hashtable {
 		string[] parts = path.Split(new Char[] {'>'});
 		
 		// first check we have a document
-		XMLNode node = this as XMLNode;
+		XMLNode node = this;
 		XMLNodeList list = null;
 		
 		bool nextIsIndex = false;
@@ -42,7 +42,7 @@ public class XMLNode : Hashtable {
 				next = node[parts[i]];
 				// The as cast yields null for an ArrayList that is not an XMLNodeList.
 				if (next is ArrayList) {
-					list = (next as ArrayList) as XMLNodeList;
+					list = next as XMLNodeList;
 					nextIsIndex = true;
 				} else {
 					if (i != (parts.Length - 1)) { // hack to see if we're going "too far"
