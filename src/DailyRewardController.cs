@@ -43,7 +43,7 @@ public class DailyRewardController : MonoBehaviour
 	{
 		// The list is built only when the previous scene is not 2 and at least one day is counted.
 		// Otherwise the main buttons and ranking show at once.
-		if (MainController.previousScene != 2 && MainController.playerStats.dailyCount > 0)
+		if (MainController.previousScene != (int)Utility.SCENE.Game && MainController.playerStats.dailyCount > 0)
 		{
 			DailyReward[] dailyRewardCollection = MainController.playerStats.dailyReward;
 			if (dailyRewardCollection != null)

@@ -51,8 +51,8 @@ public class EnemyBossAI : EnemyAI {
 		LevelController.enemyController.spawnEnemyAt(4, myTransform.position.x + 2, myTransform.position.y + 2);
 		LevelController.enemyController.spawnEnemyAt(4, myTransform.position.x, myTransform.position.y + 1);
 		
-		LevelController.enemyController.spawnEnemyAt(14, myTransform.position.x + 1, myTransform.position.y + 2);
-		LevelController.enemyController.spawnEnemyAt(14, myTransform.position.x, myTransform.position.y + 1);
+		LevelController.enemyController.spawnEnemyAt((int)Utility.EnemyType.ORANGE_PLANCO, myTransform.position.x + 1, myTransform.position.y + 2);
+		LevelController.enemyController.spawnEnemyAt((int)Utility.EnemyType.ORANGE_PLANCO, myTransform.position.x, myTransform.position.y + 1);
 		
 		spawn = false;
 	}

@@ -51,28 +51,28 @@ public class EnemyController : MonoBehaviour
 			switch(i)
 			{
 				case 0:
-					_piranhaEnemyCache = new DynamicObjectCache(40,enemyPrefabs[21], enemyPrefabs[21].transform.rotation);	
+					_piranhaEnemyCache = new DynamicObjectCache(40,enemyPrefabs[(int)Utility.EnemyType.YELLOW_PIRANHA], enemyPrefabs[(int)Utility.EnemyType.YELLOW_PIRANHA].transform.rotation);	
 					break;
 				case 1:
-					_sharkEnemyCache = new DynamicObjectCache(20,enemyPrefabs[34], enemyPrefabs[34].transform.rotation);	
+					_sharkEnemyCache = new DynamicObjectCache(20,enemyPrefabs[(int)Utility.EnemyType.YELLOW_SHARK], enemyPrefabs[(int)Utility.EnemyType.YELLOW_SHARK].transform.rotation);	
 					break;
 				case 2:
-					_whaleEnemyCache = new DynamicObjectCache(20,enemyPrefabs[28], enemyPrefabs[28].transform.rotation);
+					_whaleEnemyCache = new DynamicObjectCache(20,enemyPrefabs[(int)Utility.EnemyType.YELLOW_WHALE], enemyPrefabs[(int)Utility.EnemyType.YELLOW_WHALE].transform.rotation);
 					break;
 				case 3:
-					_blowFishEnemyCache = new DynamicObjectCache(20,enemyPrefabs[24], enemyPrefabs[24].transform.rotation);
+					_blowFishEnemyCache = new DynamicObjectCache(20,enemyPrefabs[(int)Utility.EnemyType.YELLOW_BLOWFISH], enemyPrefabs[(int)Utility.EnemyType.YELLOW_BLOWFISH].transform.rotation);
 					break;
 				case 4:
-					_eelEnemyCache = new DynamicObjectCache(20,enemyPrefabs[37], enemyPrefabs[37].transform.rotation);
+					_eelEnemyCache = new DynamicObjectCache(20,enemyPrefabs[(int)Utility.EnemyType.YELLOW_ELECTRICEEL], enemyPrefabs[(int)Utility.EnemyType.YELLOW_ELECTRICEEL].transform.rotation);
 					break;
 				case 5:
-					_plancoEnemyCache = new DynamicObjectCache(30, enemyPrefabs[13], enemyPrefabs[13].transform.rotation);
+					_plancoEnemyCache = new DynamicObjectCache(30, enemyPrefabs[(int)Utility.EnemyType.YELLOW_PLANCO], enemyPrefabs[(int)Utility.EnemyType.YELLOW_PLANCO].transform.rotation);
 					break;
 				case 6:
-					_smallBossEnemyCache = new DynamicObjectCache(20, enemyPrefabs[15], enemyPrefabs[15].transform.rotation);
+					_smallBossEnemyCache = new DynamicObjectCache(20, enemyPrefabs[(int)Utility.EnemyType.YELLOW_MINIBOSS], enemyPrefabs[(int)Utility.EnemyType.YELLOW_MINIBOSS].transform.rotation);
 					break;
 				case 13:
-					_seastarEnemyCache = new DynamicObjectCache(20, enemyPrefabs[49], enemyPrefabs[49].transform.rotation);
+					_seastarEnemyCache = new DynamicObjectCache(20, enemyPrefabs[(int)Utility.EnemyType.YELLOW_SEASTAR], enemyPrefabs[(int)Utility.EnemyType.YELLOW_SEASTAR].transform.rotation);
 					break;
 			}
 		}

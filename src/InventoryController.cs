@@ -257,7 +257,7 @@ public class InventoryController : MonoBehaviour
 		{
 		case (int) NetworkController.NETWORK_EVENT.USE_UPGRADE_ITEM:
 			// Only acts while scene 1 is loaded, so the event is ignored in other scenes.
-			if (Application.loadedLevel == 1)
+			if (Application.loadedLevel == (int)Utility.SCENE.Menu)
 			{
 				MainController.closeDialog();
 				MenuController.menuController.DestroyLoadingUI();

@@ -306,7 +306,7 @@ public class LevelController : MonoBehaviour
 
     public void playerStatsEventHandler(object sender, PlayerStats.PlayerStatsEventArg e)
     {
-        if (e.StatsType == 2)//Missiles
+        if (e.StatsType == (int)PlayerStats.PLAYER_STATS_TYPE.HEART_CHANGE)
         {
         }
     }

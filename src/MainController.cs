@@ -215,10 +215,10 @@ public class MainController : MonoBehaviour
 					showInfoDialog(parent, 28, "Fail to login. Please try again!");
 				}
 				break;
-			case 9:
+			case (int)NetworkController.NETWORK_EVENT.SERVER_RESPONSE_ERROR:
 				if(Application.loadedLevel == (int)Utility.SCENE.Startup)
 				{
-					showInfoDialog(parent, 9, "Network error, please try again!");
+					showInfoDialog(parent, (int)NetworkController.NETWORK_EVENT.SERVER_RESPONSE_ERROR, "Network error, please try again!");
 				}
 				break;
 			case 13:

@@ -345,7 +345,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -398,7 +398,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -428,7 +428,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -465,7 +465,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -482,7 +482,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -496,7 +496,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -518,7 +518,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -531,7 +531,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -558,7 +558,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -571,7 +571,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -600,7 +600,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -615,7 +615,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -647,7 +647,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -664,7 +664,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 17;
+				arg.Type = (int)NETWORK_EVENT.START_GAMEPLAY;
 				arg.resultCode = int.Parse((string)N["resultCode"]);
 				onNetworkEventChange(arg);
 			}
@@ -677,7 +677,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -702,7 +702,7 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -714,7 +714,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -723,7 +723,7 @@ public class NetworkController : MonoBehaviour
 			if (N["resultCode"] != null && int.Parse((string)N["resultCode"]) == 1)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 20;
+				arg.Type = (int)NETWORK_EVENT.USE_UPGRADE_ITEM;
 				
 				if(N["index"] != null)
 				{
@@ -753,7 +753,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -799,7 +799,7 @@ public class NetworkController : MonoBehaviour
 		{
 			UnityEngine.Debug.Log("WWW download had an error:" + www.error);
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -809,7 +809,7 @@ public class NetworkController : MonoBehaviour
 			{
 				//result Ok!
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 22;
+				arg.Type = (int)NETWORK_EVENT.CHECK_LIFE;
 				arg.life = int.Parse((string)N["life"]);
 				
 				arg.time = int.Parse((string)N["countdown"]);
@@ -872,7 +872,7 @@ public class NetworkController : MonoBehaviour
 		{
 			UnityEngine.Debug.Log("WWW download had an error:" + www.error);
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -905,7 +905,7 @@ public class NetworkController : MonoBehaviour
 			else
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -918,7 +918,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -951,7 +951,7 @@ public class NetworkController : MonoBehaviour
 			else
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -965,7 +965,7 @@ public class NetworkController : MonoBehaviour
 		if (www.error != null)
 		{
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -989,7 +989,7 @@ public class NetworkController : MonoBehaviour
 			else
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}
@@ -1003,7 +1003,7 @@ public class NetworkController : MonoBehaviour
 		{
 			UnityEngine.Debug.Log("WWW download had an error:" + www.error);
 			NetworkEventArg arg = new NetworkEventArg();
-			arg.Type = 9;
+			arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 			onNetworkEventChange(arg);
 		}
 		else {
@@ -1012,7 +1012,7 @@ public class NetworkController : MonoBehaviour
 			if (N["resultCode"] != null && int.Parse((string)N["resultCode"]) == 1)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 35;
+				arg.Type = (int)NETWORK_EVENT.CLAIM_REWARD;
 				
 				arg.rewardType = int.Parse((string)N["type"]);
 				arg.rewardItemId = int.Parse((string)N["itemId"]);
@@ -1024,13 +1024,13 @@ public class NetworkController : MonoBehaviour
 			else if (N["resultCode"] != null)
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 36;
+				arg.Type = (int)NETWORK_EVENT.CLAIM_REWARD_FAILED;
 				onNetworkEventChange(arg);
 			}
 			else
 			{
 				NetworkEventArg arg = new NetworkEventArg();
-				arg.Type = 9;
+				arg.Type = (int)NETWORK_EVENT.SERVER_RESPONSE_ERROR;
 				onNetworkEventChange(arg);
 			}
 		}

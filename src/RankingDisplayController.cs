@@ -162,7 +162,7 @@ public class RankingDisplayController : MonoBehaviour {
             rank.transform.localPosition = new Vector3(0, -500, 3);
             // rank is activated here only when previousScene is 2; the slide-in runs in either
             // case.
-            if (MainController.previousScene == 2)
+            if (MainController.previousScene == (int)Utility.SCENE.Game)
             {
                 rank.SetActive(true);
             }

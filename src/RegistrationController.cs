@@ -115,12 +115,12 @@ public class RegistrationController : MonoBehaviour {
                 MainController.getInstance().showInfoDialog(parent, 28, "Fail to login. Please try again!");
                 break;
 
-            case 9:
+            case (int)NetworkController.NETWORK_EVENT.SERVER_RESPONSE_ERROR:
                 Destroy(MainController.loadingUI);
                 
                 // The network error dialog is shown only when loaded level 4 is active.
-                if(Application.loadedLevel == 4)
-                    MainController.getInstance().showInfoDialog(parent, 9, "Network error, please try again!");
+                if(Application.loadedLevel == (int)Utility.SCENE.Mission)
+                    MainController.getInstance().showInfoDialog(parent, (int)NetworkController.NETWORK_EVENT.SERVER_RESPONSE_ERROR, "Network error, please try again!");
 
                 Debug.Log(MainController.networkController.currentState);
    

@@ -114,7 +114,7 @@ public class RewardController : MonoBehaviour {
 	public void createBomb(){
 		float x = Random.Range(0,2);
 		float y = Random.Range(Utility.SCREEN_BOTTOM_Y+3,-5);
-		createReward(_bombRewardCache, Utility.RewardType.Bomb, new Vector3(x == 0 ? -6 : 6, y, -12));
+		createReward(_bombRewardCache, Utility.RewardType.Bomb, new Vector3(x == 0 ? -6 : 6, y, Utility.WEAPON_Z_INDEX));
 	}
 	
 	private void createReward(DynamicObjectCache cache, Utility.RewardType type, Vector3 pos){

@@ -147,7 +147,7 @@ public class SoundController : MonoBehaviour {
 		{
 			// Scene index 2 is the gameplay scene here; in it, every fifth level plays the boss
 			// track.
-			if(Application.loadedLevel != 2){
+			if(Application.loadedLevel != (int)Utility.SCENE.Game){
 				musicSource.Play();
 			}else if(MainController.LevelNumber%5 == 0){
 				bossMusicSource.Play();

@@ -26,7 +26,7 @@ public class UIBtn : MonoBehaviour {
 					MenuController.menuController.removeEventListeners();
 					// This is a build index, so reordering scenes in the build settings changes
 					// where logout lands.
-					Application.LoadLevel(4);
+					Application.LoadLevel((int)Utility.SCENE.Mission);
 					break;
 				
 				case 2:

@@ -21,8 +21,8 @@ public class UIDestroyDialogBtn : MonoBehaviour {
 			// Event 28 moves to scene 4, but only from scene 0.
 			if(eventId == 28){
 				
-				if(Application.loadedLevel == 0){
-					Application.LoadLevel(4);
+				if(Application.loadedLevel == (int)Utility.SCENE.Startup){
+					Application.LoadLevel((int)Utility.SCENE.Mission);
 				}
 				
 			}else if(eventId == 19){
@@ -41,28 +41,27 @@ public class UIDestroyDialogBtn : MonoBehaviour {
 					failedTimes = 0;
 				}
 				
-			}else if(eventId == 9){
+			}else if(eventId == (int)NetworkController.NETWORK_EVENT.SERVER_RESPONSE_ERROR){
 				Debug.Log("EVENT_NETWORK_ERROR " + MainController.networkController.currentState);
 				
-				// The enum value is cast to int, so these cases must follow the enum's order.
 				int state = (int)MainController.networkController.currentState;
 				
 				Debug.Log("state " + state);
 				
 				switch(state){
-				case 0:
+				case (int)NetworkController.NetworkState.Register:
 					// get login value fail
 					MainController.mainController.loadRegister();
 					break;
 				
-				case 1:
+				case (int)NetworkController.NetworkState.GuestResgister:
 					// login fail
 					MainController.mainController.loadRegister();
 					break;
 				
 				// Saved credentials lead to a login retry; otherwise the player goes back to
 				// registration.
-				case 2:
+				case (int)NetworkController.NetworkState.Login:
 					// register fail
 					if(PlayerPrefs.HasKey("account") && PlayerPrefs.HasKey("password") && PlayerPrefs.HasKey("loginMethod")){
 						MainController.mainController.login();
@@ -75,50 +74,50 @@ public class UIDestroyDialogBtn : MonoBehaviour {
 					
 					Debug.Log("fefefefefefefefefe");
 					break;
-				case 3:
+				case (int)NetworkController.NetworkState.PlayerItems:
 					// item value
 					MainController.networkController.getPlayerItems(MainController.playerStats.userId);
 					break;
 				
-				case 4:
+				case (int)NetworkController.NetworkState.PlayerCards:
 					// card value
 					MainController.networkController.getPlayerCards(MainController.playerStats.userId);
 					break;
 				
-				case 5:
+				case (int)NetworkController.NetworkState.WeaponValue:
 					// weapon page	
 					MainController.networkController.getWeaponValue(MainController.playerStats.userId);
 					break;
 				
-				case 6:
+				case (int)NetworkController.NetworkState.ShopItem:
 					// shop
 					MainController.networkController.getShopItemValues(MainController.playerStats.userId);
 					break;
 					
-				case 7:
+				case (int)NetworkController.NetworkState.Ranking:
 					//get_rank
 					MainController.networkController.getRank(MainController.playerStats.userId);
 				break;
 					
-				case 8:
+				case (int)NetworkController.NetworkState.StartGame:
 					// start game
 					MainController.networkController.startGame(MainController.playerStats.userId,MainController.playerStats.weaponSlot[0].id,MainController.playerStats.weaponSlot[1].id,MainController.playerStats.weaponSlot[2].id);
 				break;
 					
 				// States 9, 10, 11, 13 and 16 only close the dialog.
-				case 9:
+				case (int)NetworkController.NetworkState.PurchaseItem:
 					//stop game fail dont do anything
 				break;
 					
-				case 10:
+				case (int)NetworkController.NetworkState.UseItem:
 					// send_screenshot
 				break;
 					
-				case 11:
+				case (int)NetworkController.NetworkState.UseInGameItem:
 					// purchase item, do nothing
 				break;
 				
-				case 12:
+				case (int)NetworkController.NetworkState.IAP:
 					// submit item to server
 					Debug.Log("redo IAP submit");
 					// Resends only when a purchase is stored.
@@ -127,20 +126,20 @@ public class UIDestroyDialogBtn : MonoBehaviour {
 					}
 				break;
 					
-				case 13:
+				case (int)NetworkController.NetworkState.UploadScore:
 				break;
 					
-				case 14:
+				case (int)NetworkController.NetworkState.DailyReward:
 					// daily reward
 					MainController.networkController.getDailyRewardValue(MainController.playerStats.userId);
 					break;
 				
-				case 15:
+				case (int)NetworkController.NetworkState.News:
 					//get_news
 					MainController.networkController.getNews(MainController.playerStats.userId);
 					break;
 				
-				case 16:
+				case (int)NetworkController.NetworkState.Messages:
 					break;
 				}
 			}

@@ -36,7 +36,7 @@ public class UIItemSlotBtn : MonoBehaviour {
 	}
 	
 	public void useItem(){
-		if(Application.loadedLevel == 2){
+		if(Application.loadedLevel == (int)Utility.SCENE.Game){
 			
 			// used blocks a second use. Slots whose item id is 0 are skipped.
 			if(!used && item != null && item.id != 0){
