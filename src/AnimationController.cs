@@ -62,13 +62,13 @@ public class AnimationController : MonoBehaviour {
 	/// Last time, in milliseconds, that a coconut or grape hit effect was shown; it throttles those
 	/// effects.
 	/// </summary>
-	private float time;
+	private float lastHitEffectTime;
 	
 	public void Initialize(){
 		
 		// Starting from the current time means the first coconut or grape hit within a second
 		// shows no effect.
-		time = Time.time * 1000.0f;
+		lastHitEffectTime = Time.time * 1000.0f;
 		
 		HOTween.Init(true, true, true);
 		
@@ -138,14 +138,14 @@ public class AnimationController : MonoBehaviour {
 		bool showAnimation = false;
 		// Time in milliseconds; for example a hit at 5.2 s after a last effect at 4.0 s gives 1200
 		// > 1000, so the effect shows.
-		float dt = Time.time * 1000.0f;
+		float now = Time.time * 1000.0f;
 		
 		GameObject obj;
 		switch(type){			
 			case WeaponType.Coconut:
-				if((dt - time) > 1000){
+				if((now - lastHitEffectTime) > 1000){
 					showAnimation = true;
-					time = Time.time * 1000.0f;
+					lastHitEffectTime = Time.time * 1000.0f;
 				}
 				if(showAnimation){
 					obj = _hitEnemyAnimationCache.getNextObjectInCache();
@@ -160,9 +160,9 @@ public class AnimationController : MonoBehaviour {
 				break;
 			case WeaponType.Grape:
 
-				if((dt - time) > 1000){
+				if((now - lastHitEffectTime) > 1000){
 					showAnimation = true;
-					time = Time.time * 1000.0f;	
+					lastHitEffectTime = Time.time * 1000.0f;	
 				}
 				if(showAnimation){
 					obj = _hitEnemyAnimationCache2.getNextObjectInCache();
@@ -209,16 +209,16 @@ public class AnimationController : MonoBehaviour {
 				break;
 			
 			default:
-				GameObject explosionRedObj;
+				GameObject obj;
 				// The loop body ends with break, so it runs once.
 				for(int i = 0; i < 1; i++){	
-					explosionRedObj = _explosionRedAnimationCache.getNextObjectInCache();
+					obj = _explosionRedAnimationCache.getNextObjectInCache();
 					
-					explosionRedObj.SetActive(true);
+					obj.SetActive(true);
 					
-					explosionRedObj.transform.position = pos;
+					obj.transform.position = pos;
 					
-					StartCoroutine(recycleParticleAnimation(explosionRedObj, 0.5f));
+					StartCoroutine(recycleParticleAnimation(obj, 0.5f));
 					
 					break;
 				}
@@ -489,13 +489,13 @@ public class AnimationController : MonoBehaviour {
 		randomItemAnimation.transform.position = new Vector3(0,-2,-20);
 		Hashtable hash = (Hashtable)vals;
 		
-		GameObject w = (GameObject)hash["reward"];
+		GameObject reward = (GameObject)hash["reward"];
 		
-		Reward d = w.GetComponent<Reward>();
+		Reward rewardScript = reward.GetComponent<Reward>();
 		
-		w.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
-		d.hit = false;
-		d.Alive = false;
+		reward.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
+		rewardScript.hit = false;
+		rewardScript.Alive = false;
 	}
 	
 	

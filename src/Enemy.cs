@@ -383,13 +383,13 @@ public class Enemy : DynamicObject
 		{
 		    // Projectile Hit tag
 		    case 0: 
-				Weapon weaponAnimation = other.gameObject.GetComponent<Weapon>();
-				gotAttacked(weaponAnimation.Type.WeaponType, weaponAnimation.level);
+				Weapon hitWeapon = other.gameObject.GetComponent<Weapon>();
+				gotAttacked(hitWeapon.Type.WeaponType, hitWeapon.level);
 				// The hit effect is made only when the hit did not leave the enemy in Attacked,
 				// meaning death started or the hit was ignored.
 				if (CurrentState != State.Attacked)
 				{
-					LevelController.animationController.CreateHitEnemyAnimation(other.gameObject.transform.position, weaponAnimation.Type.WeaponType);
+					LevelController.animationController.CreateHitEnemyAnimation(other.gameObject.transform.position, hitWeapon.Type.WeaponType);
 				}
 				MainController.soundController.playHitSmall();	
 				break;
@@ -452,10 +452,10 @@ public class Enemy : DynamicObject
 				// with Idle as its previous state.
 				CurrentState = State.Idle;
 
-				Weapon weaponTime = other.gameObject.GetComponent<Weapon>();
+				Weapon baneWeapon = other.gameObject.GetComponent<Weapon>();
 
-				if (weaponTime.level > 0)
-					gotAttacked(weaponTime.Type.WeaponType, weaponTime.level);
+				if (baneWeapon.level > 0)
+					gotAttacked(baneWeapon.Type.WeaponType, baneWeapon.level);
 
 		    	break;
 		    // Ice Hit
@@ -465,8 +465,8 @@ public class Enemy : DynamicObject
 		    // Ocean Carvel Hit
 		    case 18: 
 
-				Weapon weaponAnim = other.gameObject.GetComponent<Weapon>();
-				gotAttacked(weaponAnim.Type.WeaponType, weaponAnim.level);
+				Weapon carvelWeapon = other.gameObject.GetComponent<Weapon>();
+				gotAttacked(carvelWeapon.Type.WeaponType, carvelWeapon.level);
 
 				LevelController.animationController.CreateHitEnemyAnimation(other.gameObject.transform.position, Utility.WeaponType.Coconut);
 

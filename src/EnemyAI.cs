@@ -102,8 +102,8 @@ public class EnemyAI : MonoBehaviour {
 	}
 	
 	virtual public void setupFleeRotation(){
-		Vector3 a = new Vector3(initalPositon.x * -1, initalPositon.y, initalPositon.z);
-		myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(a - myTransform.position), 20f);
+		Vector3 fleeTarget = new Vector3(initalPositon.x * -1, initalPositon.y, initalPositon.z);
+		myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(fleeTarget - myTransform.position), 20f);
 	}
 	
 	
@@ -125,8 +125,8 @@ public class EnemyAI : MonoBehaviour {
 		if(closest == null){
 			GameObject fakeDessert = LevelController.treasureController.fakeDessert;
 			if(fakeDessert.activeSelf){
-				FakeDessert trease = fakeDessert.GetComponent<FakeDessert>();
-				if(trease != null){
+				FakeDessert fakeDessertScript = fakeDessert.GetComponent<FakeDessert>();
+				if(fakeDessertScript != null){
 					closest = fakeDessert;
 					targetFakeDessert = true;
 				}

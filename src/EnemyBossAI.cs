@@ -26,18 +26,18 @@ public class EnemyBossAI : EnemyAI {
 		killedTimer = new Timer(1f);
 	}
 	
-	private int i = 0;
+	private int flipCount = 0;
 	private void flip(int xpos, int ypos){
-		i++;
+		flipCount++;
 		moveLeft = !moveLeft;
 		if(moveLeft){
-			if(i > 1){
+			if(flipCount > 1){
 				myTransform.Rotate(Vector3.up, 260, Space.World);
 			}else{
 				myTransform.Rotate(Vector3.up, 260, Space.World);
 			}
 		}else{
-			if(i > 1){
+			if(flipCount > 1){
 				myTransform.Rotate(Vector3.up, -260, Space.World);
 			}else{
 				

@@ -49,9 +49,9 @@ public class EnemyEelAI : EnemyAI {
 	}
 
 	private void OnTriggerEnter(Collider other){
-		int enemyType = int.Parse(other.tag);
+		int tagValue = int.Parse(other.tag);
 		
-		if(enemyType == 8){
+		if(tagValue == 8){
 			flip();
 		}
 	}

@@ -5,7 +5,7 @@ public class EnemySeaStarAI : EnemyAI
 	/// <summary>
 	/// Counts flips, so the first turn can be half the size of every later one.
 	/// </summary>
-	private int i;
+	private int flipCount;
 
     #region implemented abstract members of EnemyAI
 
@@ -15,7 +15,7 @@ public class EnemySeaStarAI : EnemyAI
     /// </summary>
     public override void Initialize (float speed)
 	{
-		i = 0;
+		flipCount = 0;
 		baseSetup();
 		moveSpeed = speed;
 		calculatedSpeed = moveSpeed * .01f;
@@ -31,11 +31,11 @@ public class EnemySeaStarAI : EnemyAI
     private void flip()
     {
         moveLeft = !moveLeft;
-		i++;
+		flipCount++;
 
         if (moveLeft)
         {
-			if (i > 1)
+			if (flipCount > 1)
 			myTransform.Rotate(Vector3.up, 280, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, 140, Space.World);
@@ -43,7 +43,7 @@ public class EnemySeaStarAI : EnemyAI
         }
         else
         {
-			if (i > 1)
+			if (flipCount > 1)
 			myTransform.Rotate(Vector3.up, -280, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, -140, Space.World);

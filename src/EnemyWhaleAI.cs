@@ -5,7 +5,7 @@ public class EnemyWhaleAI : EnemyAI
 	/// <summary>
 	/// Counts flips.
 	/// </summary>
-	private int i;
+	private int flipCount;
 
 	#region implemented abstract members of EnemyAI
 
@@ -15,7 +15,7 @@ public class EnemyWhaleAI : EnemyAI
 	/// </summary>
 	public override void Initialize (float speed)
 	{
-		i = 0;
+		flipCount = 0;
 		baseSetup();
 		moveSpeed = speed;
 		calculatedSpeed = moveSpeed * .01f;
@@ -31,11 +31,11 @@ public class EnemyWhaleAI : EnemyAI
     private void flip()
     {
         moveLeft = !moveLeft;
-		i++;
+		flipCount++;
 
         if (moveLeft)
         {
-			if (i > 1)
+			if (flipCount > 1)
 			myTransform.Rotate(Vector3.up, 240, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, 240, Space.World);
@@ -43,7 +43,7 @@ public class EnemyWhaleAI : EnemyAI
         }
         else
         {
-			if (i > 1)
+			if (flipCount > 1)
 			myTransform.Rotate(Vector3.up, -240, Space.World);
 			else
 			myTransform.Rotate(Vector3.up, -240, Space.World);

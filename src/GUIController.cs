@@ -66,11 +66,11 @@ public class GUIController : MonoBehaviour
 	public void displayDialog()
 	{		
 		LevelController.Pause = true;
-		Sequence sequence11 = new Sequence(new SequenceParms());
+		Sequence sequence = new Sequence(new SequenceParms());
 		dialog.SetActive(true);
 		// HOTween.From grows the dialog from zero scale to its current scale over half a second.
-		sequence11.Append( HOTween.From (dialog.transform, 0.5f, new TweenParms().Prop ("localScale", new Vector3(0,0,0)).Ease(EaseType.Linear) ) );
-		sequence11.Play();
+		sequence.Append( HOTween.From (dialog.transform, 0.5f, new TweenParms().Prop ("localScale", new Vector3(0,0,0)).Ease(EaseType.Linear) ) );
+		sequence.Play();
 
 	}
 	
@@ -246,9 +246,9 @@ public class GUIController : MonoBehaviour
 			CardItem item = MainController.playerStats.collectionConfig.cardItems[cardRewardId];
 			uiCard.setup(item.image, card);
 			
-			Sequence sequence11 = new Sequence(new SequenceParms().OnComplete(cardAnimationComplete));		
-			sequence11.Append( HOTween.To (newObj.transform, 0.6f, new TweenParms().Prop ("localScale", new Vector3(1.5f,1.5f,1.5f)).Ease(EaseType.Linear) ) );			
-			sequence11.Play();
+			Sequence sequence = new Sequence(new SequenceParms().OnComplete(cardAnimationComplete));		
+			sequence.Append( HOTween.To (newObj.transform, 0.6f, new TweenParms().Prop ("localScale", new Vector3(1.5f,1.5f,1.5f)).Ease(EaseType.Linear) ) );			
+			sequence.Play();
 			
 		}
 		

@@ -504,8 +504,8 @@ public class NetworkController : MonoBehaviour
 			
 			if (N["resultCode"] != null && int.Parse((string)N["resultCode"]) == 1)
 			{
-				JSONArray propValues = N["weaponValue"] as JSONArray;
-				for (int i = 0; i < propValues.Count; i++)
+				JSONArray weaponValues = N["weaponValue"] as JSONArray;
+				for (int i = 0; i < weaponValues.Count; i++)
 			    {
 			    }
 				
@@ -579,18 +579,18 @@ public class NetworkController : MonoBehaviour
 			
 			if (N["resultCode"] != null && int.Parse((string)N["resultCode"]) == 1)
 			{
-				JSONArray propValues = N["cardList"] as JSONArray;
+				JSONArray cardList = N["cardList"] as JSONArray;
 				Dictionary<int, Card> cards = new Dictionary<int,Card>();
 				
 				NetworkEventArg arg = new NetworkEventArg();
 				arg.Type = 16;
 				
-				if(propValues.Count > 0)
+				if(cardList.Count > 0)
 				{
-					for (int i = 0; i < propValues.Count; i++)
+					for (int i = 0; i < cardList.Count; i++)
 				    {
-				    cards.Add(int.Parse((string)propValues[i]["card_id"]), new Card(int.Parse((string)(propValues[i]["card_id"])),
-				        int.Parse((string)(propValues[i]["qty"]))));
+				    cards.Add(int.Parse((string)cardList[i]["card_id"]), new Card(int.Parse((string)(cardList[i]["card_id"])),
+				        int.Parse((string)(cardList[i]["qty"]))));
 				    }
 				}
 

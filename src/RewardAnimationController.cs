@@ -24,9 +24,9 @@ public class RewardAnimationController : MonoBehaviour {
 		// iTween sends the named oncomplete message to this object, passing the oncompleteparams
 		// table as its single argument.
 		param.Add("onCompleteTarget",gameObject);
-		Hashtable params1 = new Hashtable();
-		params1.Add("reward",reward);
-		param.Add("oncompleteparams",params1);
+		Hashtable completeParams = new Hashtable();
+		completeParams.Add("reward",reward);
+		param.Add("oncompleteparams",completeParams);
         iTween.ScaleTo(reward,param);
 	}
 	
@@ -39,9 +39,9 @@ public class RewardAnimationController : MonoBehaviour {
 		param.Add("time",0.8f);
 		param.Add("oncomplete", "coinRewardAnimationComplete");
 		param.Add("onCompleteTarget",gameObject);
-		Hashtable params1 = new Hashtable();
-		params1.Add("reward",reward);
-		param.Add("oncompleteparams",params1);
+		Hashtable completeParams = new Hashtable();
+		completeParams.Add("reward",reward);
+		param.Add("oncompleteparams",completeParams);
         iTween.MoveTo(reward,param);
 	}
 	
@@ -53,9 +53,9 @@ public class RewardAnimationController : MonoBehaviour {
 		param.Add("time",.5f);
 		param.Add("oncomplete", "RewardAnimationComplete");
 		param.Add("onCompleteTarget",gameObject);
-		Hashtable params1 = new Hashtable();
-		params1.Add("reward",reward);
-		param.Add("oncompleteparams",params1);
+		Hashtable completeParams = new Hashtable();
+		completeParams.Add("reward",reward);
+		param.Add("oncompleteparams",completeParams);
         iTween.MoveTo(reward,param);
 	}
 	
@@ -67,9 +67,9 @@ public class RewardAnimationController : MonoBehaviour {
 		param.Add("time",1);
 		param.Add("oncomplete", "RewardAnimationComplete");
 		param.Add("onCompleteTarget",gameObject);
-		Hashtable params1 = new Hashtable();
-		params1.Add("reward",reward);
-		param.Add("oncompleteparams",params1);
+		Hashtable completeParams = new Hashtable();
+		completeParams.Add("reward",reward);
+		param.Add("oncompleteparams",completeParams);
         iTween.MoveTo(reward,param);
 	}
 	
@@ -82,8 +82,6 @@ public class RewardAnimationController : MonoBehaviour {
 		param.Add("y",1.3f);
 		param.Add("z",1.3f);
 		param.Add("time",2);
-		Hashtable params1 = new Hashtable();
-		params1.Add("reward",reward);
 		iTween.ScaleTo(reward,param);
 	}
 

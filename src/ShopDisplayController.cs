@@ -165,9 +165,9 @@ public class ShopDisplayController : MonoBehaviour {
     private void setupShop()
     {
         System.Collections.Hashtable shopItemList = _shopConfig.shopItems;
-        foreach (System.Collections.DictionaryEntry i in shopItemList)
+        foreach (System.Collections.DictionaryEntry entry in shopItemList)
         {
-            ShopItem itm = i.Value as ShopItem;
+            ShopItem itm = entry.Value as ShopItem;
             GameObject newItem = null;
             if (itm.id == 11 || itm.id == 12 || itm.id == 13 || itm.id == 14)
             {

@@ -116,7 +116,7 @@ public class SoundController : MonoBehaviour {
 		if(MainController.playerStats.SoundOn){
 			AudioSource.PlayClipAtPoint(fire, new Vector3(0,-5f,-25f), 0.5f);
 			// The second ultimate clip plays 3.5 seconds after the fire clip.
-			StartCoroutine(nextLevel(3.5f));
+			StartCoroutine(playThrowUltimateAfter(3.5f));
 		}
 	}
 	
@@ -185,7 +185,7 @@ public class SoundController : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator nextLevel(float waitTime)
+	IEnumerator playThrowUltimateAfter(float waitTime)
 	{	
 		yield return new WaitForSeconds(waitTime);
 		

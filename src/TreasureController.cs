@@ -57,12 +57,12 @@ public class TreasureController : MonoBehaviour {
 	/// The argument is passed straight to SetActive, so false hides every jar and true shows them
 	/// again.
 	/// </summary>
-	public void activeTreasures(bool deactive){
+	public void activeTreasures(bool active){
 		int len = treasuresObj.Count;
 		for(int i = 0; i < len; i++){
-			GameObject jars = treasuresObj[i] as GameObject;
-			if(jars != null){
-				jars.SetActive(deactive);
+			GameObject jar = treasuresObj[i] as GameObject;
+			if(jar != null){
+				jar.SetActive(active);
 			}
 		}
 	}

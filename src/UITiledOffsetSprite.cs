@@ -27,12 +27,12 @@ public class UITiledOffsetSprite : UITiledSprite
 		// Marks where this sprite's UVs begin, so only those receive the offset.
 		var tempIndex = uvs.size;
 
-		var tempInner2 = mInner;
+		var originalInner = mInner;
 		mInner = tempInner;
 
 		base.OnFill(verts, uvs, cols);
 
-		mInner = tempInner2;
+		mInner = originalInner;
 
 		if (atlas.coordinates == UIAtlas.Coordinates.TexCoords)
 			tempInner = NGUIMath.ConvertToPixels(tempInner, tex.width, tex.height, true);
