@@ -33,11 +33,6 @@ public class DailyRewardController : MonoBehaviour
 	private bool animationPlaying;
 	public GameObject mainBtns;
 
-	public DailyRewardController()
-	{
-
-	}
-
 	//--from the Unity Life Cycle Flow Chart
 	private void Awake()
 	{

@@ -338,8 +338,7 @@ public class EnemyController : MonoBehaviour
 	public void updateEnemies()
 	{
 		
-		Dictionary<Enemy,bool>.KeyCollection enemies = activeCachedObjs.Keys;
-		foreach(Enemy enemyScript in enemies)
+		foreach(Enemy enemyScript in activeCachedObjs.Keys)
 		{
 			if(enemyScript!=null)
 			{
@@ -363,8 +362,7 @@ public class EnemyController : MonoBehaviour
 		for(int i = 0; i < n; i++)
 		{
 			Enemy tempEnemy = enemyToRemove[i] as Enemy;
-			GameObject obj = tempEnemy.gameObject;
-            obj.gameObject.SetActive(false);
+            tempEnemy.gameObject.SetActive(false);
 			
 		
 			activeCachedObjs[tempEnemy]= false;
@@ -390,8 +388,7 @@ public class EnemyController : MonoBehaviour
 	public bool enemyCleared()
 	{
 		
-		Dictionary<Enemy,bool>.KeyCollection enemies = activeCachedObjs.Keys;
-		foreach(Enemy enemyScript in enemies)
+		foreach(Enemy enemyScript in activeCachedObjs.Keys)
 		{
 			if(enemyScript.gameObject.activeSelf)
 			{

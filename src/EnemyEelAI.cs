@@ -35,7 +35,6 @@ public class EnemyEelAI : EnemyAI {
 		if(treasureObj != null){
 			float value = Mathf.PingPong(Time.time, calculatedSpeed);
 			
-			Vector3 moveStraight = myTransform.forward*calculatedSpeed;
 			if(moveLeft){
 				myTransform.position += new Vector3(value, 0, 0);
 			}else{

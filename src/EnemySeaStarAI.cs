@@ -79,8 +79,6 @@ public class EnemySeaStarAI : EnemyAI
 			// between zero and one frame's travel.
 			float translationX = Mathf.PingPong(Time.time, moveSpeed * Time.deltaTime);
 
-			Vector3 forwardMove = myTransform.forward * moveSpeed * Time.deltaTime;
-
 			if (moveLeft)
 			{
 				myTransform.position += new Vector3(translationX, 0, 0);

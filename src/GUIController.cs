@@ -92,8 +92,7 @@ public class GUIController : MonoBehaviour
 			// A slot with id 0 counts as empty and keeps its default button.
 			if(item.id != 0)
 			{
-				UIItemSlotBtn script = itemSlots[i];
-				script.setup(item, "icon"+item.weaponType.ToString() , i);
+				itemSlots[i].setup(item, "icon"+item.weaponType.ToString() , i);
 			}
 	
 		}

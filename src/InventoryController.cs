@@ -104,8 +104,7 @@ public class InventoryController : MonoBehaviour
 				// Clipping is turned off during the slide and only turned back on in showComplete.
 				clippingPanel.enabled = false;
 				
-				TweenDelegate.TweenCallback shopHideCompleteCB 	= hideComplete;				
-				Sequence hideSequence = new Sequence(new SequenceParms().OnComplete(shopHideCompleteCB));
+				Sequence hideSequence = new Sequence(new SequenceParms().OnComplete(hideComplete));
 				hideSequence.Append(HOTween.To( inventory.transform			
 							, 0.3f
 							, new TweenParms ().Prop("localPosition", new Vector3(inventory.transform.localPosition.x, -500, inventory.transform.localPosition.z))
@@ -136,8 +135,7 @@ public class InventoryController : MonoBehaviour
 				inventory.SetActive(true);
 				isOn = !isOn;
 				 
-				TweenDelegate.TweenCallback shopShowCompleteCB 	= showComplete; 
-				Sequence showSequence = new Sequence(new SequenceParms().OnComplete(shopShowCompleteCB));
+				Sequence showSequence = new Sequence(new SequenceParms().OnComplete(showComplete));
 				showSequence.Append(HOTween.To( inventory.transform			
 							, 0.3f
 							, new TweenParms ().Prop("localPosition", new Vector3(inventory.transform.localPosition.x, 0, inventory.transform.localPosition.z))
@@ -252,8 +250,7 @@ public class InventoryController : MonoBehaviour
 	
 	public void networkEventHandler(object sender, NetworkController.NetworkEventArg e)
 	{
-		int type = e.Type;
-		switch (type) 
+		switch (e.Type) 
 		{
 		case (int) NetworkController.NETWORK_EVENT.USE_UPGRADE_ITEM:
 			// Only acts while scene 1 is loaded, so the event is ignored in other scenes.
@@ -266,7 +263,7 @@ public class InventoryController : MonoBehaviour
 			}
 			break;
 			
-		default: ;
+		default:
 			break;
 		}   
 	}

@@ -102,9 +102,7 @@ public class MessageController : MonoBehaviour
 		messages.transform.localPosition = new Vector3(messages.transform.localPosition.x, -500, messages.transform.localPosition.z);
 		clippingPanel.enabled = false;
 		
-		TweenDelegate.TweenCallback showCompleteCB 	= showComplete;
-		
-		Sequence showSequence = new Sequence(new SequenceParms().OnComplete(showCompleteCB));
+		Sequence showSequence = new Sequence(new SequenceParms().OnComplete(showComplete));
 		showSequence.Append(HOTween.To( messages.transform
 					, 0.3f
 					, new TweenParms ().Prop("localPosition", new Vector3(messages.transform.localPosition.x, 0, messages.transform.localPosition.z))
@@ -122,8 +120,7 @@ public class MessageController : MonoBehaviour
 				isOn = !isOn; 
 				clippingPanel.enabled = false;
 				
-				TweenDelegate.TweenCallback hideCompleteCB 	= hideComplete;				
-				Sequence hideSequence = new Sequence(new SequenceParms().OnComplete(hideCompleteCB));
+				Sequence hideSequence = new Sequence(new SequenceParms().OnComplete(hideComplete));
 				hideSequence.Append(HOTween.To( messages.transform			
 							, 0.3f
 							, new TweenParms ().Prop("localPosition", new Vector3(messages.transform.localPosition.x, -500, messages.transform.localPosition.z))
@@ -144,8 +141,7 @@ public class MessageController : MonoBehaviour
 				messages.SetActive(true);
 				isOn = !isOn;
 				
-				TweenDelegate.TweenCallback showCompleteCB 	= showComplete; 
-				Sequence showSequence = new Sequence(new SequenceParms().OnComplete(showCompleteCB));
+				Sequence showSequence = new Sequence(new SequenceParms().OnComplete(showComplete));
 				showSequence.Append(HOTween.To( messages.transform			
 							, 0.3f
 							, new TweenParms ().Prop("localPosition", new Vector3(messages.transform.localPosition.x, 0, messages.transform.localPosition.z))

@@ -142,7 +142,7 @@ public class NetworkController : MonoBehaviour
 		}
 		
 		this.account = account.ToLower();
-		this.pass = md5(pass + "SALT_PLACEHOLDER").ToLower();;// force lower case
+		this.pass = md5(pass + "SALT_PLACEHOLDER").ToLower();// force lower case
 		
 		int source = (Application.platform == RuntimePlatform.Android) ? 1 : 0;
 		

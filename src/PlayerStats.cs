@@ -287,15 +287,13 @@ public class PlayerStats
 	
 	public void storeShopConfig(string configString){
 		SimpleJSON.JSONNode Nodes = SimpleJSON.JSON.Parse(configString);
-		ShopConfig shopConfig = new ShopConfig(Nodes["propsValue"] as SimpleJSON.JSONArray);
-		this._shopConfig = shopConfig;
+		this._shopConfig = new ShopConfig(Nodes["propsValue"] as SimpleJSON.JSONArray);
 		PlayerPrefs.SetString("shop", configString);
 	}
 	
 	public void storeWeaponValues(string configString){
 		SimpleJSON.JSONNode Nodes = SimpleJSON.JSON.Parse(configString);
-		WeaponValueConfig weaponValueConfig = new WeaponValueConfig(Nodes["weaponValue"] as SimpleJSON.JSONArray);
-		this.weaponValueConfig = weaponValueConfig;
+		this.weaponValueConfig = new WeaponValueConfig(Nodes["weaponValue"] as SimpleJSON.JSONArray);
 		PlayerPrefs.SetString("weaponValue", configString);
 	}
 	

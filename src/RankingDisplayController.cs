@@ -114,8 +114,7 @@ public class RankingDisplayController : MonoBehaviour {
 
     public void networkEventHandler(object sender, NetworkController.NetworkEventArg e)
     {
-        int eventType = e.Type;
-        switch (eventType)
+        switch (e.Type)
         {
             // Rank reply: stores the data, then swaps in a new table, because destroying the old
             // tab also destroys all its rows.

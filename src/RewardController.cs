@@ -152,11 +152,9 @@ public class RewardController : MonoBehaviour {
 	
 		/* update rewards in gameplay */
 	public void updateRewards(){
-		Dictionary<Reward, bool>.KeyCollection keys = activeCachedObjs.Keys;
-		
 		// Dead rewards are only collected here and changed afterwards, because writing to the
 		// dictionary while enumerating its keys would throw.
-		foreach(Reward r in keys){
+		foreach(Reward r in activeCachedObjs.Keys){
 			if(r != null){
 				bool isActive = activeCachedObjs[r];
 				

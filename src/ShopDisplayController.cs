@@ -293,8 +293,7 @@ public class ShopDisplayController : MonoBehaviour {
 
         MenuController.prevActivePanel = 1;
 
-        Vector3 target = new Vector3(shop.transform.localPosition.x, -500, shop.transform.localPosition.z);
-        shop.transform.localPosition = target;
+        shop.transform.localPosition = new Vector3(shop.transform.localPosition.x, -500, shop.transform.localPosition.z);
         clippingPanel.enabled = false;
 
         Holoville.HOTween.TweenParms parms;

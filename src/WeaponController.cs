@@ -127,7 +127,7 @@ public class WeaponController : MonoBehaviour {
 			weaponT.rigidbody.angularVelocity = Vector3.zero;
 			// The caller's force is ignored; enemy shots always use an impulse of 25.
 			forceFactor = 25f;
-			weaponObj.rigidbody.AddForceAtPosition(weaponT.forward * forceFactor * 1f,pos, ForceMode.Impulse);
+			weaponObj.rigidbody.AddForceAtPosition(weaponT.forward * forceFactor,pos, ForceMode.Impulse);
 		}
 		
 		activeCachedObjs[weapon] = true; 
@@ -222,9 +222,7 @@ public class WeaponController : MonoBehaviour {
 	
 	public void updateBullets(){
 		
-		Dictionary<Weapon, bool>.KeyCollection keys = activeCachedObjs.Keys;
-		
-		foreach(Weapon w in keys){
+		foreach(Weapon w in activeCachedObjs.Keys){
 			if(w != null){
 				bool isActive = activeCachedObjs[w];
 				
@@ -244,10 +242,9 @@ public class WeaponController : MonoBehaviour {
 		for(int i= 0; i < len; i++){
 			Weapon w = weaponToRemove[i] as Weapon;
 			w.activate(false);
-			GameObject g = w.gameObject;
 			// Unit scale is restored here because coconut scaling changes the pooled object's
 			// scale.
-			g.transform.localScale = new Vector3(1f, 1f, 1f);
+			w.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			activeCachedObjs[w] = false; //de-activate weapon
 		}
 		// empty weaponToRemove
@@ -260,8 +257,7 @@ public class WeaponController : MonoBehaviour {
 		{
 			w.Alive = false;
 			w.activate(false);
-			GameObject g = w.gameObject;
-			g.transform.localScale = new Vector3(1f, 1f, 1f);
+			w.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 	}
 }
