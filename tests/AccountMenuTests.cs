@@ -5,8 +5,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The player's account jobs (scenes 0 and 4) and menu jobs (scene 1) played from the program's start:
-// the host's scenes and commands, the game's own classes, the game server stand-in.
+// What the player does on the account screens (scenes 0 and 4) and in the menu (scene 1), played
+// from the program's start: the host's scenes and commands, the game's own classes, the game server
+// stand-in.
 static class AsPlayer
 {
 	public const string Password = "secret";

@@ -6,8 +6,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game scene's jobs (scene 2) played from the program's start: logged in through the menu,
-// Play, then touches and buttons as the player gives them.
+// What the player does in the game scene (scene 2), played from the program's start: logged in
+// through the menu, Play, then touches and buttons as the player gives them.
 static class InGame
 {
 	// Logs a prepared account in, does inMenu, plays, and runs until "gogogo" is over and the level
@@ -97,7 +97,7 @@ public class GameTests : IDisposable
 		Console.SetError(log);
 	}
 
-	// Every job runs with no exception in the scripts' messages, the visual helpers' included (the
+	// Every test runs with no exception in the scripts' messages, the visual helpers' included (the
 	// engine logs them).
 	public void Dispose()
 	{
